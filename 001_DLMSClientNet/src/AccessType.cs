@@ -1,0 +1,9 @@
+namespace DLMSClient.Net
+{
+    public enum AccessType
+    {
+        PublicAccess,
+        ReaderAccess,
+        ConfiguratorAccess
+    }
+}

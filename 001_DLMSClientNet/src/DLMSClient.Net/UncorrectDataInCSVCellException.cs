@@ -1,0 +1,9 @@
+using System;
+
+namespace DLMSClient.Net
+{
+    class UncorrectDataInCSVCellException : Exception
+    {
+        public UncorrectDataInCSVCellException() { }
+    }
+}

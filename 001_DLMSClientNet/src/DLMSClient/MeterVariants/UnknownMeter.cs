@@ -1,0 +1,9 @@
+using DLMSClient.Net.Variables;
+
+namespace DLMSClient.Net.MeterVariants
+{
+    public class UnknownMeter : BaseMeter
+    {
+        public UnknownMeter(ClientDLMS dlmsClient, uint meterType) : base(dlmsClient, meterType) { }
+    }
+}

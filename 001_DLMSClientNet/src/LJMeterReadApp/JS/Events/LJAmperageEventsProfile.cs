@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+
+namespace DLMSClient.Net.DlmsEventsProfiles
+{
+    public class LJAmperageEventsProfile : BaseJournalProfile
+    {
+        public override List<IGroup> Groups { get; set; } = new List<IGroup>()
+        {
+            new PairEventGroup(GroupId.PhaseAExport, 1, "Фаза А - экспорт начало",
+            2, "Фаза А - экспорт окончание"),
+            new PairEventGroup(GroupId.PhaseBExport, 3, "Фаза В - экспорт начало",
+            4, "Фаза В - экспорт окончание"),
+            new PairEventGroup(GroupId.PhaseCExport, 5, "Фаза С - экспорт начало",
+            6, "Фаза С - экспорт окончание"),
+            new PairEventGroup(GroupId.BreakageOfCurrentTransformerPhaseA, 7, "Обрыв трансформатора тока фазы А",
+            8, "Восстановление трансформатора тока фазы А"),
+            new PairEventGroup(GroupId.BreakageOfCurrentTransformerPhaseB, 9, "Обрыв трансформатора тока фазы B",
+            10, "Восстановление трансформатора тока фазы B"),
+            new PairEventGroup(GroupId.BreakageOfCurrentTransformerPhaseC, 11, "Обрыв трансформатора тока фазы C",
+            12, "Восстановление трансформатора тока фазы C"),
+            new PairEventGroup(GroupId.CurrentImbalance, 13, "Разбаланс токов - начало",
+            14, "Разбаланс токов - окончание"),
+            new PairEventGroup(GroupId.ShortCircuitCurrentTransformer, 15, "Замыкание трансформатора тока — начало",
+            16, "Окончание замыкания трансформатора тока"),
+            new PairEventGroup(GroupId.ExceedingMaximumCurrentThreshold, 17, "Превышение порога максимального тока - начало",
+            18, "Превышение порога максимального  тока - окончание"),
+            new PairEventGroup(GroupId.PhaseACurrentInAbsenceOfVoltage, 19, "Фаза А - наличие тока при отсутствии напряжения начало",
+            20, "Фаза А - наличие тока при отсутствии напряжения окончание"),
+            new PairEventGroup(GroupId.PhaseBCurrentInAbsenceOfVoltage, 21, "Фаза В - наличие тока при отсутствии напряжения начало",
+            22, "Фаза В - наличие тока при отсутствии напряжения окончание"),
+            new PairEventGroup(GroupId.PhaseCCurrentInAbsenceOfVoltage, 23, "Фаза С - наличие тока при отсутствии напряжения начало",
+            24, "Фаза С - наличие тока при отсутствии напряжения окончание"),
+            new PairEventGroup(GroupId.PhaseAOvercurrentThresholdExceeded, 25, "Фаза А - превышение порога максимального тока начало",
+            26, "Фаза А - превышение порога максимального тока окончание"),
+            new PairEventGroup(GroupId.PhaseBOvercurrentThresholdExceeded, 27, "Фаза В - превышение порога максимального тока начало",
+            28, "Фаза В - превышение порога максимального тока окончание"),
+            new PairEventGroup(GroupId.PhaseCOvercurrentThresholdExceeded, 29, "Фаза С - превышение порога максимального тока начало",
+            30, "Фаза С - превышение порога максимального тока окончание"),
+            new PairEventGroup(GroupId.NeutralBreak, 31, "Обрыв нейтрали - начало",
+            32, "Обрыв нейтрали - окончание"),
+            new PairEventGroup(GroupId.AmperageExport, 33, "Обратный поток мощности (экспорт тока) в однонаправленном счётчике - начало",
+            34, "Обратный поток мощности (экспорт тока) в однонаправленном счётчике - окончание"),
+            new PairEventGroup(GroupId.MultidirectionalPower, 35,
+            "Разнонаправленная мощность по фазам в трёхфазном и однофазном двухэлементном счётчике - начало",
+            36, "Разнонаправленная мощность по фазам в трёхфазном и однофазном двухэлементном счётчике – окончание"),
+            new PairEventGroup(GroupId.PresenceOfCurrentWhenRelayIsSwitchedOff, 37, "Наличие тока при выключенном реле нагрузки – начало",
+            38, "Наличие тока при выключенном реле нагрузки – окончание"),
+
+        };
+    }
+}

@@ -1,0 +1,8 @@
+namespace DLMSClient.Net
+{
+    public enum LinkState
+    {
+        None, Send, Recieve
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace DLMSClient.Net.MeterVariants
+{
+    public enum ArchiveChartType
+    {
+        Line, Column, None
+    }
+}

@@ -1,0 +1,8 @@
+namespace DLMSClient.Net.MeterVariants
+{
+    public interface IImpulseOutputs
+    {
+        ImpulseOutputModel[] GetAllModels();
+        byte GetSelected();
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace DLMSClient.Net.DlmsEventsProfiles
+{
+    /// <summary>
+    /// Журнал входов/выходов нартиса
+    /// </summary>
+    public class InputOutputWSEventsProfile : BaseJournalProfile
+    {
+        /// <summary>
+        /// Группы которые входят в журнал
+        /// </summary>
+        public override List<IGroup> Groups { get; set; } = new List<IGroup>
+        {
+            new WSImpulseInputEventGroup(GroupId.ImpulseOutputMode),
+        };
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meter_Config.Managers
+{
+    public enum ElectronicSealsState
+    {
+        Unknown,
+        Installed,
+        Hacked,
+        SubsequentAutopsies,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meter_Config.Models
+{
+    public class IsConnectedChanged
+    {
+        public bool IsConnected { get; set; }
+    }
+}

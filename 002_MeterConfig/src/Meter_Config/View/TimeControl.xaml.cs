@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using ViewModel.ViewModels;
+
+namespace Meter_Config.View
+{
+    ﻿/// <summary>
+    /// Логика взаимодействия для TimeControl.xaml
+    /// </summary>
+    public partial class TimeControl : Page
+    {
+        public TimeControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

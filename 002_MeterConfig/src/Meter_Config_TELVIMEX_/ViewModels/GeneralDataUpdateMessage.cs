@@ -1,0 +1,6 @@
+namespace Meter_Config.ViewModel
+{
+    public class GeneralDataUpdateMessage
+    {
+    }
+}

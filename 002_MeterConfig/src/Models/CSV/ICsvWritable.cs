@@ -1,0 +1,7 @@
+namespace Meter_Config.Models.CSV
+{
+    public interface ICsvWritable
+    {
+        string CsvString();
+    }
+}

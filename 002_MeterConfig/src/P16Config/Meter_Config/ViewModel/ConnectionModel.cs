@@ -1,0 +1,19 @@
+using DLMSClient.Net.BaseTypes;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using Meter_Config.Managers;
+using MainWindowLib.Extensions;
+using Meter_Config.Notifications;
+using MainWindowLib.ViewModels;
+
+namespace Meter_Config.ViewModel
+{
+    public class ConnectionModel : ObservableObject
+    {
+        bool IsConnected { get; set; }
+
+        string ConnectionDescription { get; set; }
+
+        string ConnectionStatus { get; set; }
+    }
+}

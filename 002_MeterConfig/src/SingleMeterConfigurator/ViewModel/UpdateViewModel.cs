@@ -1,0 +1,17 @@
+using DeviceUpdateLibrary.Models;
+using GalaSoft.MvvmLight;
+using MainWindowLib;
+using Meter_Config.Managers;
+using ReportSenderLib;
+using UpdateLibrary;
+
+namespace Meter_Config.ViewModel
+{
+    public class UpdateViewModel : BaseUpdatePage
+    {
+        public UpdateViewModel()
+        {
+            
+        }
+    }
+}

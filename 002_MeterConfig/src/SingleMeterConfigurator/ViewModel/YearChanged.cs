@@ -1,0 +1,7 @@
+namespace Meter_Config.ViewModel
+{
+    public class YearChanged
+    {
+        public int Year { get; set; }
+    }
+}

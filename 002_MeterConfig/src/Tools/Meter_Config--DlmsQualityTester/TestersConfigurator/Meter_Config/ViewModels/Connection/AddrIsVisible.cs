@@ -1,0 +1,27 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace Meter_Config.ViewModel
+{
+    public class AddrIsVisible : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return Visibility.Collapsed;
+
+            var validValue = value as ServerAddressItem;
+            var validatedParameter = ServerAddress.ServerAddressFromAddress;
+            Enum.TryParse(parameter as string, out validatedParameter);
+
+            return validValue.Type == validatedParameter ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

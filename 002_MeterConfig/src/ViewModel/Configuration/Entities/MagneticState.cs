@@ -1,0 +1,11 @@
+using System;
+
+namespace Meter_Config.Managers
+{
+    [Flags]
+    public enum MagneticState
+    {
+        Fixed=0x1,
+        Now=0x4
+    }
+}

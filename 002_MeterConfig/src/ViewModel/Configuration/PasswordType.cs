@@ -1,0 +1,8 @@
+namespace Meter_Config.ViewModel.Configuration
+{
+    public enum PasswordType
+    {
+        Reader,
+        Configurator
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meter_Config.ViewModel
+{
+    public enum ServerEvent
+    {
+        ServerWaitStopUser,
+        ServerWaitStopServer,
+        ServerWaitStart
+    }
+}

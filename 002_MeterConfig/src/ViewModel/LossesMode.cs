@@ -1,0 +1,10 @@
+namespace Meter_Config.ViewModel
+{
+    public enum LossesMode
+    {
+        No,
+        Line,
+        Transformer,
+        Pu
+    };
+}

@@ -1,0 +1,8 @@
+namespace Meter_Config.Managers
+{
+    public enum TamperSensorState
+    {
+        Closed,
+        Opened
+    }
+}

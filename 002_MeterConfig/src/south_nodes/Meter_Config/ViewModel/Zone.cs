@@ -1,0 +1,10 @@
+using Meter_Config.Managers;
+
+namespace Meter_Config.ViewModel
+{
+    public enum ZoneType
+    {
+        Low,
+        High
+    }
+}

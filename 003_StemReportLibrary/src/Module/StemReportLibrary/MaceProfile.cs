@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using StemReportLibrary.Properties;
+
+namespace StemReportLibrary
+{
+    public enum MaceProfilePeriod
+    {
+        Day,
+        Week
+    }
+}

@@ -1,0 +1,9 @@
+namespace StemReportLibrary
+{
+    class MeterTypeDescription
+    {
+        public string Title { get; set; }
+        public uint MeterType { get; set; }
+        public double Voltage { get; set; }
+    }
+}

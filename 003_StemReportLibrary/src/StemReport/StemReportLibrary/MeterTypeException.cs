@@ -1,0 +1,8 @@
+using System;
+
+namespace StemReportLibrary
+{
+    public class MeterTypeException : Exception
+    {
+    }
+}

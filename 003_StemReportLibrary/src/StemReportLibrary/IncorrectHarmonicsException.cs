@@ -1,0 +1,8 @@
+namespace StemReportLibrary
+{
+    using System;
+
+    public class IncorrectHarmonicsException : Exception
+    {
+    }
+}

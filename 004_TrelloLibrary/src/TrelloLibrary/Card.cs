@@ -1,0 +1,7 @@
+namespace TrelloLibrary
+{
+    public class Card
+    {
+        public string Id { get; set; }
+    }
+}
