@@ -77,7 +77,7 @@ namespace StemReportLibrary
         {
             get
             {
-                return this.MaceProfilePeriod == MaceProfilePeriod.Per10Min
+                return this.MaceProfilePeriod == MaceProfilePeriod.Week
                            ? this.EndDate.AddDays(-7)
                            : this.EndDate.AddDays(-1);
             }

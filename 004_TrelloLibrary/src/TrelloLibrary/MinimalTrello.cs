@@ -6,7 +6,7 @@ namespace TrelloLibrary
 {
     public class MinimalTrello
     {
-        private string baseUrl = "https://api.trello.com/1/";
+        public string BaseUrl { get; set; } = "https://api.trello.com/1/";
         private readonly string userId;
         private readonly string token;
 
@@ -36,10 +36,10 @@ namespace TrelloLibrary
         {
             var client = GetClient();
 
-            var request = GetRequest(RestSharp.Method.POST, "cards?name={message}&desc={desc}&idList={listId}&keepFromSource=all,url&");
-            request.AddUrlSegment("message", message);
-            request.AddUrlSegment("listId", listId);
-            request.AddUrlSegment("desc", description);
+            var request = GetRequest(RestSharp.Method.POST, "cards?keepFromSource=all,url");
+            request.AddQueryParameter("name", message);
+            request.AddQueryParameter("idList", listId);
+            request.AddQueryParameter("desc", description);
 
             return client.Execute<Card>(request);
         }
@@ -59,7 +59,7 @@ namespace TrelloLibrary
         private RestClient GetClient()
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12; ServicePointManager.Expect100Continue = true;
-            return new RestClient(baseUrl);
+            return new RestClient(BaseUrl);
         }
 
         private RestRequest GetRequest(Method method, string url)
