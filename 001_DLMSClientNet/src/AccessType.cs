@@ -4,6 +4,9 @@ namespace DLMSClient.Net
     {
         PublicAccess,
         ReaderAccess,
-        ConfiguratorAccess
+        ConfiguratorAccess,
+        Public = PublicAccess, NoSecurity = PublicAccess,
+        Reader = ReaderAccess, LowLevel = ReaderAccess, LowLevelSecurity = ReaderAccess,
+        HighLevel = ConfiguratorAccess, HighLevelSecurity = ConfiguratorAccess
     }
 }

@@ -1,5 +1,4 @@
 using Gurux.Common;
-using Gurux.Terminal;
 
 namespace DLMSClient.Net
 {

@@ -2,7 +2,8 @@ namespace DLMSClient.Net
 {
     public enum LinkState
     {
-        None, Send, Recieve
+        None, Send, Recieve,
+        SendOnly = Send, ReceiveOnly = Recieve
     }
 
 }

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.Threading;
 using Gurux.Common;
 using Gurux.Net;
-using LinkState = DLMSClient.Net.Notification.LinkState;
-using ILinkInterface = HdlcDongle.API.Interface.ILinkInterface;
 
 namespace DLMSClient.Net
 {

@@ -158,7 +158,7 @@ namespace DLMSClient.Net.DlmsEventsProfiles
         {
             {EventProfileType.PowerEventsProfile, new PowerEventsProfile()},
             {EventProfileType.AmperageEventsProfile, new AmperageEventsProfile()},
-            {EventProfileType.ExternalInfluenceEventsProfile, new ExternalInfluencesEventsProfile()},
+            {EventProfileType.ExternalInfluenceEventsProfile, new StemExternalInfluencesEventsProfile()},
             {EventProfileType.SelfTestEventsProfile, new SelfTestEventsProfile()},
             {EventProfileType.TgEventsProfile, new TgEventsProfile()},
             {EventProfileType.NetworkQualityEventsProfile, new NetworkQualityEventsProfile()},        
@@ -172,7 +172,7 @@ namespace DLMSClient.Net.DlmsEventsProfiles
         private static Dictionary<EventProfileType, BaseJournalProfile> GarlaniaProfilesTemplates => new Dictionary<EventProfileType, BaseJournalProfile>{
             {EventProfileType.PowerEventsProfile, new PowerEventsProfile()},
             {EventProfileType.AmperageEventsProfile, new AmperageEventsProfile()},
-            {EventProfileType.ExternalInfluenceEventsProfile, new ExternalInfluencesEventsProfile()},
+            {EventProfileType.ExternalInfluenceEventsProfile, new StemExternalInfluencesEventsProfile()},
             {EventProfileType.SelfTestEventsProfile, new SelfTestEventsProfile()},
             {EventProfileType.TgEventsProfile, new TgEventsProfile()},
             {EventProfileType.NetworkQualityEventsProfile, new NetworkQualityEventsProfile()},        

@@ -73,7 +73,7 @@ namespace DLMSClient.Net.MeterVariants
 		
 		public override Response<string> GetFirmwareName(string crc)
         {
-            if (crc.Equals("B8 FB B4 B2"))
+            if (crc == "B8 FB B4 B2")
                 return new Response<string> { Value = "FWM_GARLANIA-I300SPL", IsOk = true };
 
             return new Response<string> { Value = "FWM_GARLANIA-I300", IsOk = true };
@@ -194,7 +194,7 @@ namespace DLMSClient.Net.MeterVariants
             return networkReport;
         }
 
-        public Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
+        public override Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
         {
             var data = Client.ReadProfile(_currentValuesProfile, _currentValuesProfileScaler, token);
 
@@ -260,7 +260,7 @@ namespace DLMSClient.Net.MeterVariants
             return r;
         }
 
-        public virtual Response<string> GetCRC(CancellationToken token)
+        public override Response<string> GetCRC(CancellationToken token)
         {
             var r = Client.ReadData<string>(_crc, token);
 

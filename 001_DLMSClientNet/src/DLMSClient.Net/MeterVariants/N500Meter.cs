@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
-using DLMSClient.Net.MeterVariants.BaseMeterExtenders;
 using System.Threading;
 using Gurux.DLMS.Objects;
 using Gurux.DLMS.Enums;
 using Gurux.DLMS;
-using DLMSClient.Net.SsmpDlmsLibrary.Enums;
 
 namespace DLMSClient.Net.MeterVariants
 {
@@ -178,7 +176,7 @@ namespace DLMSClient.Net.MeterVariants
             return networkState;
         }
 
-        public Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
+        public override Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
         {
             Response<DlmsProfile> profile = Client.ReadProfile(_currentValuesProfile, _currentValuesProfileScaler, token);
             if (!profile.IsOk)
@@ -257,7 +255,7 @@ namespace DLMSClient.Net.MeterVariants
         /// </summary>
         /// <param name="token">Токен для отмены операции</param>
         /// <returns>Контрольная сумма</returns>
-        public virtual Response<string> GetCRC(CancellationToken token)
+        public override Response<string> GetCRC(CancellationToken token)
         {
             Response<string> response = Client.ReadData<string>(_crc, token);
             if (!response.IsOk)
@@ -384,7 +382,7 @@ namespace DLMSClient.Net.MeterVariants
             return new Response<DateTime> { IsOk = true, Errors = null, Value = new DateTime(Int32.Parse(rawDate.Value), 1, 1) };
         }
 
-        public Response<string> GetMeterType(CancellationToken token)
+        public override Response<string> GetMeterType(CancellationToken token)
         {
             string defaultMeterType = "TELNODOR модель";
             Response<string> rawMeterType = Client.ReadData<string>(_meterTypeObis, token);

@@ -75,7 +75,7 @@ namespace DLMSClient.Net.MeterVariants
             };
         }
 
-        public Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
+        public override Response<CurrentParametersProfile> GetCurrentParametersProfile(CancellationToken token)
         {
             var res = Client.ReadProfile(_currentValuesProfile, _currentValuesProfileScaler, token);
             if (!res.IsOk)

@@ -25,7 +25,10 @@ namespace DLMSClient.Net.MeterVariants
             SpodesExtendedVersion,
             SwitchingScheme,
             CRC_insignificant,
-            SoftwareVersion_insignificant
+            SoftwareVersion_insignificant,
+            SoftwareVersion = VersionPu,
+            Transformator_current = TransformatonCoeficentAmperage,
+            Transformator_voltage = TransformatonCoeficentVoltage
         }
 
         private static string _defaultValue = "-";

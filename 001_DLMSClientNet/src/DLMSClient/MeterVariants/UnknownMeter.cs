@@ -1,5 +1,3 @@
-using DLMSClient.Net.Variables;
-
 namespace DLMSClient.Net.MeterVariants
 {
     public class UnknownMeter : BaseMeter

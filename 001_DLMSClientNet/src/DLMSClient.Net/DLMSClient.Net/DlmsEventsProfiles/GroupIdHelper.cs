@@ -718,7 +718,10 @@ namespace DLMSClient.Net.DlmsEventsProfiles
                 {GroupId.NetworkQualityBits, "Network Quality Bits" },
                 {GroupId.TgThresholdIntegrationInterval, "Tg Threshold Integration Interval 2"},
                 {GroupId.ExceedingSpecifiedActivePowerLevelOnIntegrationInterval2, "Exceeding the specified active power level on integration interval 2"},
-                {GroupId.ExceedingSpecifiedActivePowerLevelAtIntegrationInterval2DuringPeakLoadHours, "Exceeding the specified active power level at integration interval 2 during peak load hours"}
+                {GroupId.ExceedingSpecifiedActivePowerLevelAtIntegrationInterval2DuringPeakLoadHours, "Exceeding the specified active power level at integration interval 2 during peak load hours"},
+                {GroupId.RelayBlockOn, "Relay blocking on" },
+                {GroupId.RelayBLockOff, "Relay blocking off" },
+                {GroupId.PowerCoeffMaxValueOnIntegrationInterval2, "Reactive power factor. Maximum value on integration interval 2 for the billing period."}
             } : new Dictionary<GroupId, string>
             {
                 {GroupId.VoltageDeviation, "Отклонение напряжения"},

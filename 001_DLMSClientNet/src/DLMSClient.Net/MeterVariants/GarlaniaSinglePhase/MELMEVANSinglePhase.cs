@@ -8,7 +8,6 @@ using Gurux.DLMS.Objects;
 using System.Threading;
 using DLMSClient.Net.DlmsEventsProfiles;
 using Newtonsoft.Json;
-using DLMSClient.Net.Cron;
 
 namespace DLMSClient.Net.MeterVariants
 {

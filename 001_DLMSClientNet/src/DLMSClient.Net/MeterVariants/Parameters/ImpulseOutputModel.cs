@@ -39,6 +39,17 @@ namespace DLMSClient.Net.MeterVariants
         }
 
         /// <summary>
+        /// Конструктор
+        /// </summary>
+        /// <param name="mode"></param>
+        /// <param name="title"></param>
+        public ImpulseOutputModel(StemImpulseOutput.StemImpulseMode mode, string title)
+        {
+            Number = (byte)mode;
+            Title = title;
+        }
+
+        /// <summary>
         /// Заголовок
         /// </summary>
         public string Title

@@ -7,12 +7,9 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Input;
-using DLMSClient.Net.InputModels;
-using DLMSClient.Net.Observers;
 using DLMSClient.Net.Properties;
 using Gurux.Common;
 using Newtonsoft.Json;
-using DLMSClient.Net.Models;
 using System.Text;
 using Gurux.Net;
 
@@ -199,10 +196,10 @@ namespace DLMSClient.Net.MeterVariants
         }
 
 
-        public override Response<Models.Tan> ReadTan(CancellationToken token)
+        public override Response<Tan> ReadTan(CancellationToken token)
         {
-            var responseOfCommand = new Response<Models.Tan>();
-            responseOfCommand.Value = new Models.Tan();
+            var responseOfCommand = new Response<Tan>();
+            responseOfCommand.Value = new Tan();
             var first = ReadPhaseRegisters(_tanObis, token);
             responseOfCommand.AddErrorOfComponent(first);
             if (responseOfCommand.IsOk)

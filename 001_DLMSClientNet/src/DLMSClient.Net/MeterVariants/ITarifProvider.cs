@@ -1,0 +1,9 @@
+using System.Threading;
+
+namespace DLMSClient.Net.MeterVariants
+{
+    public interface ITarifProvider
+    {
+        Response<string> GetCurrentTariff(CancellationToken token);
+    }
+}
