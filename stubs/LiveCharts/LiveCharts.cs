@@ -35,9 +35,17 @@ namespace LiveCharts
         public ChartValues(IEnumerable<T> values) : base(values)
         {
         }
+
+        public void AddRange(IEnumerable<T> values)
+        {
+            foreach (var value in values)
+            {
+                Add(value);
+            }
+        }
     }
 
-    public class SeriesCollection : ObservableCollection<object>
+    public class SeriesCollection : ObservableCollection<Definitions.Series.ISeriesView>
     {
         public object Configuration { get; set; }
 
@@ -49,6 +57,22 @@ namespace LiveCharts
         {
             Configuration = configuration;
         }
+
+        public void AddRange(IEnumerable<Definitions.Series.ISeriesView> series)
+        {
+            foreach (var item in series)
+            {
+                Add(item);
+            }
+        }
+    }
+}
+
+namespace LiveCharts.Definitions.Series
+{
+    public interface ISeriesView
+    {
+        IChartValues Values { get; set; }
     }
 }
 
@@ -58,6 +82,7 @@ namespace LiveCharts.Configurations
     {
         public Func<T, double> XFunc { get; private set; }
         public Func<T, double> YFunc { get; private set; }
+        public Func<T, object> FillFunc { get; private set; }
 
         public CartesianMapper<T> X(Func<T, double> predicate)
         {
@@ -68,6 +93,12 @@ namespace LiveCharts.Configurations
         public CartesianMapper<T> Y(Func<T, double> predicate)
         {
             YFunc = predicate;
+            return this;
+        }
+
+        public CartesianMapper<T> Fill(Func<T, object> predicate)
+        {
+            FillFunc = predicate;
             return this;
         }
     }

@@ -8,23 +8,23 @@ namespace Meter_Config.Managers
 {
     public class NetworkSettingsModel
     {
-        public PhaseValues Voltage { get; set; }= new PhaseValues(AppTranslator.AllTranslatedContent["Напряжение, В"][AppTranslator.LanguageKey],3);
-        public PhaseValues Amperage { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Ток, А"][AppTranslator.LanguageKey],4);
-        public PhaseValues PowerCoefficient { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Коэффициент мощности"][AppTranslator.LanguageKey],3);
-        public PhaseValues InphaseAngles { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Угол сдвига между током и напряжением"][AppTranslator.LanguageKey],3);
-        public PhaseValues Tan { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Тангенс фи"][AppTranslator.LanguageKey],3);
-        public PhaseValues ActivePower { get; set; }= new PhaseValues(AppTranslator.AllTranslatedContent["Активная мощность, кВт"][AppTranslator.LanguageKey],4);
-        public PhaseValues MaxPower { get; set; }=new PhaseValues(AppTranslator.AllTranslatedContent["Максимальная активная мощность, кВт"][AppTranslator.LanguageKey],4);
-        public PhaseValues ReactivePower { get; set; }= new PhaseValues(AppTranslator.AllTranslatedContent["Реактивная мощность, кВар"][AppTranslator.LanguageKey],4);
-        public PhaseValues FullPower { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Полная мощность, кВА"][AppTranslator.LanguageKey],4);
-        public DoubleCelllModel Frequency { get; set; }=new DoubleCelllModel(AppTranslator.AllTranslatedContent["Частота, Гц"][AppTranslator.LanguageKey]);
-        public DoubleCelllModel Temperature { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Температура, С"][AppTranslator.LanguageKey]);
-        public DoubleCelllModel UaUbAngle { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Угол между фазами А и В"][AppTranslator.LanguageKey]);
-        public DoubleCelllModel UaUcAngle { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Угол между фазами А и С"][AppTranslator.LanguageKey]);
-        public DoubleCelllModel ZeroWireAmperage { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Ток нулевого провода, А"][AppTranslator.LanguageKey]);
-        public DoubleCelllModel DifferentialAmperage { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Ток дифференциальный, А"][AppTranslator.LanguageKey]);
-        public PhaseValues InphaseVoltage { get; set; } = new PhaseValues(AppTranslator.AllTranslatedContent["Межфазное напряжение, В"][AppTranslator.LanguageKey],3);
-        public DoubleCelllModel MiddlePower { get; set; } = new DoubleCelllModel(AppTranslator.AllTranslatedContent["Средняя потребляемая активная мощность, кВт"][AppTranslator.LanguageKey]);
+        public PhaseValues Voltage { get; set; }= new PhaseValues(AppTranslator.GetTranslatedString("Напряжение, В"),3);
+        public PhaseValues Amperage { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Ток, А"),4);
+        public PhaseValues PowerCoefficient { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Коэффициент мощности"),3);
+        public PhaseValues InphaseAngles { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Угол сдвига между током и напряжением"),3);
+        public PhaseValues Tan { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Тангенс фи"),3);
+        public PhaseValues ActivePower { get; set; }= new PhaseValues(AppTranslator.GetTranslatedString("Активная мощность, кВт"),4);
+        public PhaseValues MaxPower { get; set; }=new PhaseValues(AppTranslator.GetTranslatedString("Максимальная активная мощность, кВт"),4);
+        public PhaseValues ReactivePower { get; set; }= new PhaseValues(AppTranslator.GetTranslatedString("Реактивная мощность, кВар"),4);
+        public PhaseValues FullPower { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Полная мощность, кВА"),4);
+        public DoubleCelllModel Frequency { get; set; }=new DoubleCelllModel(AppTranslator.GetTranslatedString("Частота, Гц"));
+        public DoubleCelllModel Temperature { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Температура, С"));
+        public DoubleCelllModel UaUbAngle { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Угол между фазами А и В"));
+        public DoubleCelllModel UaUcAngle { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Угол между фазами А и С"));
+        public DoubleCelllModel ZeroWireAmperage { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Ток нулевого провода, А"));
+        public DoubleCelllModel DifferentialAmperage { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Ток дифференциальный, А"));
+        public PhaseValues InphaseVoltage { get; set; } = new PhaseValues(AppTranslator.GetTranslatedString("Межфазное напряжение, В"),3);
+        public DoubleCelllModel MiddlePower { get; set; } = new DoubleCelllModel(AppTranslator.GetTranslatedString("Средняя потребляемая активная мощность, кВт"));
         public bool   WithError { get; set; } =false;
         public NetworkSettingsModel(NetworkStateModel value, bool isSinglePhase)
         {
@@ -65,7 +65,7 @@ namespace Meter_Config.Managers
             var list =new List<NetworkParameterCell>();
             if (isSinglePhase)
             {
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Фаза А"][AppTranslator.LanguageKey], "","#FFCC33"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Фаза А"), "","#FFCC33"));
                 list.Add(new NetworkParameterCell(Amperage.Title, Amperage.PhaseA, Amperage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(Voltage.Title, Voltage.PhaseA, Voltage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(ActivePower.Title, ActivePower.PhaseA, ActivePower.AfterPointVisibility));
@@ -77,7 +77,7 @@ namespace Meter_Config.Managers
                 list.Add(new NetworkParameterCell(MaxPower.Title, MaxPower.PhaseA, MaxPower.AfterPointVisibility));
 
 
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Другое"][AppTranslator.LanguageKey], "", "#919191"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Другое"), "", "#919191"));
                 list.Add(new NetworkParameterCell(ZeroWireAmperage.Title, ZeroWireAmperage.Value, 3));
                 list.Add(new NetworkParameterCell(DifferentialAmperage.Title, DifferentialAmperage.Value, 3));
                 list.Add(new NetworkParameterCell(Frequency.Title, Frequency.Value, 3));
@@ -85,7 +85,7 @@ namespace Meter_Config.Managers
             }
             else
             {
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Сумма фаз"][AppTranslator.LanguageKey], "", "#919191"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Сумма фаз"), "", "#919191"));
                 list.Add(new NetworkParameterCell(ActivePower.Title, ActivePower.Summ, ActivePower.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(ReactivePower.Title, ReactivePower.Summ, ReactivePower.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(FullPower.Title, FullPower.Summ, FullPower.AfterPointVisibility));
@@ -93,7 +93,7 @@ namespace Meter_Config.Managers
                 list.Add(new NetworkParameterCell(Tan.Title, Tan.Summ, Tan.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(MiddlePower.Title, MiddlePower.Value, 4));
                 list.Add(new NetworkParameterCell(MaxPower.Title, MaxPower.Summ, MaxPower.AfterPointVisibility));
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Фаза А"][AppTranslator.LanguageKey], "", "#FFCC33"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Фаза А"), "", "#FFCC33"));
                 list.Add(new NetworkParameterCell(Amperage.Title, Amperage.PhaseA,Amperage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(Voltage.Title, Voltage.PhaseA,Voltage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(ActivePower.Title, ActivePower.PhaseA,ActivePower.AfterPointVisibility));
@@ -103,7 +103,7 @@ namespace Meter_Config.Managers
                 list.Add(new NetworkParameterCell(Tan.Title, Tan.PhaseA, Tan.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(InphaseAngles.Title, InphaseAngles.PhaseA,InphaseAngles.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(MaxPower.Title, MaxPower.PhaseA,MaxPower.AfterPointVisibility));
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Фаза B"][AppTranslator.LanguageKey], "", "#39AC3D"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Фаза B"), "", "#39AC3D"));
                 list.Add(new NetworkParameterCell(Amperage.Title, Amperage.PhaseB,Amperage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(Voltage.Title, Voltage.PhaseB,Voltage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(ActivePower.Title, ActivePower.PhaseB,ActivePower.AfterPointVisibility));
@@ -114,7 +114,7 @@ namespace Meter_Config.Managers
                 list.Add(new NetworkParameterCell(InphaseAngles.Title, InphaseAngles.PhaseB,InphaseAngles.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(MaxPower.Title, MaxPower.PhaseB,MaxPower.AfterPointVisibility));
 
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Фаза C"][AppTranslator.LanguageKey], "", "#E63A20"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Фаза C"), "", "#E63A20"));
                 list.Add(new NetworkParameterCell(Amperage.Title, Amperage.PhaseC, Amperage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(Voltage.Title, Voltage.PhaseC, Voltage.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(ActivePower.Title, ActivePower.PhaseC, ActivePower.AfterPointVisibility));
@@ -124,7 +124,7 @@ namespace Meter_Config.Managers
                 list.Add(new NetworkParameterCell(Tan.Title, Tan.PhaseC, Tan.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(InphaseAngles.Title, InphaseAngles.PhaseC, InphaseAngles.AfterPointVisibility));
                 list.Add(new NetworkParameterCell(MaxPower.Title, MaxPower.PhaseC, MaxPower.AfterPointVisibility));
-                list.Add(new NetworkParameterCell(AppTranslator.AllTranslatedContent["Другое"][AppTranslator.LanguageKey], "", "#919191"));
+                list.Add(new NetworkParameterCell(AppTranslator.GetTranslatedString("Другое"), "", "#919191"));
 
                
                 list.Add(new NetworkParameterCell(Frequency.Title, Frequency.Value, 3));

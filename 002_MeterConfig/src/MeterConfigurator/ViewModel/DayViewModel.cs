@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Media;
-using CustomControls;
 using DLMSClient.Net.MeterVariants;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Meter_Config.Models.Tariff.RTOModels;
 using Meter_Config.Models.Tariff.TariffModels;
 
 namespace Meter_Config.ViewModel

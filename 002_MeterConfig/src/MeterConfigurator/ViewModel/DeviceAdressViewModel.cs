@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.CommandWpf;
 using Meter_Config.Models;
 using Newtonsoft.Json;
 

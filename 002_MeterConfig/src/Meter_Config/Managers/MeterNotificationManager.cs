@@ -1,7 +1,5 @@
 using System;
 using DLMSClient.Net;
-using DLMSClient.Net.Classes;
-using DLMSClient.Net.Managers;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using DLMSClient.Net.Notification;

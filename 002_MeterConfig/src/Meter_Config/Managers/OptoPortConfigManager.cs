@@ -11,11 +11,7 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
 using DLMSClient.Net;
 using Meter_Config.Managers;
-using Xceed.Wpf.Toolkit;
-using DLMSClient.Net.Classes;
-using DLLMS;
 using Gurux.DLMS.Enums;
-using Meter_Config.Managers.Versions;
 
 namespace Meter_Config.Managers
 {

@@ -9,7 +9,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using DLMSClient.Net;
-using GalaSoft.MvvmLight.CommandWpf;
+using DLMSClient.Net.MeterVariants;
 using Meter_Config.ViewModel;
 
 namespace Meter_Config.Managers

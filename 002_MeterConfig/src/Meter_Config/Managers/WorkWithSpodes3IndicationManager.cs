@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using DLMSClient.Net;
-using DLMSClient.Net.Managers;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -10,7 +9,6 @@ using Newtonsoft.Json;
 using System.Linq;
 using Meter_Config.Properties;
 using DLMSClient.Net.BaseTypes;
-using DLMSClient.Net.Classes;
 using System.Windows.Forms;
 using System.Windows.Controls;
 

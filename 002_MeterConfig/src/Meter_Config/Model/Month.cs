@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using Meter_Config.Models.Tariff.TariffModels;
 using System.Linq;
 using System.Globalization;
+using Meter_Config.ViewModel;
 
 namespace Meter_Config
 {

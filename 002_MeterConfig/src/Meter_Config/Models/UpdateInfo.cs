@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace Meter_Config.Models
+namespace UpdateLibrary
 {
     [Serializable]
     [XmlRoot("UpdateInfo")]

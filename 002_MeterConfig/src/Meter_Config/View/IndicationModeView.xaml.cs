@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Meter_Config.View
 {
@@ -16,6 +17,12 @@ namespace Meter_Config.View
         private void Button_Click(object sender, RoutedEventArgs e)
         {
 
+        }
+
+        private void DataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var grid = (DataGrid)sender;
+            ((ICommand)grid.Tag).Execute(grid.SelectedItems);
         }
     }
 }

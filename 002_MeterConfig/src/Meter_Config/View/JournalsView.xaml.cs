@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using GalaSoft.MvvmLight.Messaging;
-using MainWindowLib.Messages;
 using Meter_Config.Properties;
 using Newtonsoft.Json;
 

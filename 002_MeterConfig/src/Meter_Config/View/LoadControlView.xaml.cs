@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Meter_Config.ViewModel;
 
 namespace Meter_Config.View
 {
@@ -11,6 +12,13 @@ namespace Meter_Config.View
         public LoadControlView()
         {
             InitializeComponent();
+        }
+
+        private void Chart_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            var vm = (LoadControlViewModel)DataContext;
+            vm.ChartWidth = e.NewSize.Width;
+            vm.ChartHeight = e.NewSize.Height;
         }
     }
 }

@@ -1,8 +1,13 @@
+using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows;
 using DLMSClient.Net.BaseTypes;
+using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
+using MainWindowLib;
+using Meter_Config.ViewModel;
 
 namespace Meter_Config.View
 {
@@ -33,6 +38,20 @@ namespace Meter_Config.View
 
             Thread.CurrentThread.CurrentUICulture = CultureInfo.InstalledUICulture;
             InitializeComponent();
+
+            Messenger.Default.Register<UpdateMainViewOpacityEvent>(this, e => Opacity = e.Opacity);
+            Messenger.Default.Register<TransferVisibility>(this, e => DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            {
+                SendIndicator.Visibility = e.SendVisibility;
+                RecieveIndicator.Visibility = e.RecieveVisibility;
+            }));
+            Messenger.Default.Register<LoggAddedEvent>(this, e => DispatcherHelper.CheckBeginInvokeOnUI(() => LogBox.AppendText(e.Text + Environment.NewLine)));
+            Messenger.Default.Register<LogClearEvent>(this, e => DispatcherHelper.CheckBeginInvokeOnUI(() => LogBox.Clear()));
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((MainViewModel)DataContext).WindowLoadedCommand.Execute(null);
         }
     }
 }

@@ -1,4 +1,3 @@
-using CustomControls;
 using System;
 
 namespace Meter_Config.ViewModel

@@ -21,7 +21,7 @@ namespace Meter_Config.ViewModel
         private Spodes3IndicationModel _spodesModel = new Spodes3IndicationModel();
         private IndicationModel _model = new IndicationModel();
         private TamperViewModel _tamperModel = new TamperViewModel(TamperMode.Magnet);
-        private LcdSettingsViewModel _lcdModel = new LcdSettingsViewModel(LcdSettings.NmOnVmOffTariffOff);
+        private LcdSettingsViewModel _lcdModel = new LcdSettingsViewModel(LcdSettings.AutomaticOffSfterN);
         private Visibility _tamperExpanderVisibility;
         private Visibility _lcdExpanderVisibility;
         private Visibility _tamperViewVisibility = Visibility.Collapsed;

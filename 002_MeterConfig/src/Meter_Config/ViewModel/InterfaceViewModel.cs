@@ -259,15 +259,15 @@ namespace Meter_Config.ViewModel
         }
         public string OptoTitle
         {
-            get => AppTranslator.AllTranslatedContent["Оптопорт"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Оптопорт");
         }
         public string ReadFromMeterTitle
         {
-            get => AppTranslator.AllTranslatedContent["Считать из прибора"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Считать из прибора");
         }
         public string WriteToMeterTitle
         {
-            get => AppTranslator.AllTranslatedContent["Записать в прибор"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Записать в прибор");
         }
         public string IntercharacterTimeoutColonTitle
         {
@@ -275,7 +275,7 @@ namespace Meter_Config.ViewModel
         }
         public string IntercharacterTimeoutTitle
         {
-            get => AppTranslator.AllTranslatedContent["Межсимвольный таймаут, мс"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Межсимвольный таймаут, мс");
         }
         public string InterframeTimeoutColonTitle
         {
@@ -283,7 +283,7 @@ namespace Meter_Config.ViewModel
         }
         public string InterframeTimeoutTitle
         {
-            get => AppTranslator.AllTranslatedContent["Межкадровый таймаут, с"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Межкадровый таймаут, с");
         }
         public string OperatorTitle
         {
@@ -384,19 +384,19 @@ namespace Meter_Config.ViewModel
         }
         public string ReloadGSMTitle
         {
-            get => AppTranslator.AllTranslatedContent["Перезагрузка модема"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Перезагрузка модема");
         }
         public string ServerModeParametersTitle
         {
-            get => AppTranslator.AllTranslatedContent["Параметры режима сервера"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Параметры режима сервера");
         }
         public string Socket1OptionsTitle
         {
-            get => AppTranslator.AllTranslatedContent["Параметры сокета №1 в режиме клиента"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Параметры сокета №1 в режиме клиента");
         }
         public string Socket2OptionsTitle
         {
-            get => AppTranslator.AllTranslatedContent["Параметры сокета №2 в режиме клиента"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Параметры сокета №2 в режиме клиента");
         }
         #endregion
         #endregion

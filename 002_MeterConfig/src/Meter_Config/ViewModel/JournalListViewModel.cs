@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DLMSClient.Net.DlmsEventsProfiles;
+using DLMSClient.Net.MeterVariants;
 using GalaSoft.MvvmLight;
 using Meter_Config.Managers;
 
@@ -15,7 +16,7 @@ namespace Meter_Config.ViewModel
             Models = new List<JournalSelectModel>();
 
             Dictionary<EventProfileType, string> dictionary = DlmsManager.Instance.CurrentMeter.SupportedProtocol >=
-                                                              SupportedProtocols.Spodes3
+                                                              SupportedProtocol.Spodes3
                 ? GroupIdHelper.AllProfilesSpodes3
                 : GroupIdHelper.AllProfiles; 
 
@@ -23,7 +24,7 @@ namespace Meter_Config.ViewModel
             {
                 if (forReset)
                 {
-                    if (template.Key == EventProfileType.Common)//По умолчанию не добавляем первый журнал в список
+                    if (template.Key == EventProfileType.PowerEventsProfile)//По умолчанию не добавляем первый журнал в список
                         continue;
                 }
 

@@ -17,19 +17,19 @@ namespace Meter_Config.ViewModel
 {
     public class MainViewModel : BaseMainWindow
     {
-        private IMenuItem defaultPage;
+        private SubMenuItem defaultPage;
 
         public RelayCommand ShowLogCommand { get; set; }
         public RelayCommand WindowLoadedCommand { get; private set; }
 
-        private IMenuItem updatePage;
+        private SubMenuItem updatePage;
         public string NewVersionAvailiableTitle => (string)AppTranslator.AllTranslatedContent["Доступна новая версия"][AppTranslator.LanguageKey];
         public RelayCommand UpdateCommand { get; set; }
         public RelayCommand ShowHelpCommand { get; set; }
 
         private string windowTitle;
 
-        private IMenuItem notificationPage;
+        private MainMenuItem notificationPage;
 
         private Visibility updateVisibility = Visibility.Collapsed;
         public Visibility UpdateVisibility
@@ -98,8 +98,8 @@ namespace Meter_Config.ViewModel
                     case ServerEvent.ServerWaitStart:
                         ServerModeVisibility = Visibility.Visible;
                         break;
-                    case ServerEvent.ServerStopped:
-                    case ServerEvent.ServerReadonlyMode:
+                    case ServerEvent.ServerWaitStopServer:
+                    case ServerEvent.ServerWaitStopUser:
                         ServerModeVisibility = Visibility.Collapsed;
                         break;
                     default:

@@ -4,7 +4,6 @@ namespace Meter_Config.ViewModel
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Ioc;
-    using UpdateLibrary.Interfaces;
 
     public class SelectFirmwareFileLocalViewModel : ViewModelBase
     {

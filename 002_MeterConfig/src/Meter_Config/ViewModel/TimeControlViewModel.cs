@@ -9,11 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Threading;
 using Gurux.DLMS;
 using Meter_Config.Managers;
-using Meter_Config.Model;
-using Meter_Config.Modules;
-using Meter_Config.Modules.Json;
-using Meter_Config.Protocol;
-using Meter_Config.Protocol.Helpers;
 using MessageBox = System.Windows.MessageBox;
 using Newtonsoft.Json;
 

@@ -1,11 +1,7 @@
 using DLMSClient.Net.BaseTypes;
 using DLMSClient.Net.MeterVariants;
 using GalaSoft.MvvmLight.Command;
-using Meter_Config.ComboItems;
 using Meter_Config.Managers;
-using Meter_Config.Extends;
-using CommonDlmsModels.Protocols.Dlms.MeterVariants.CD550;
-using DLMSClient.Net.DLMSVariants;
 using Newtonsoft.Json;
 
 namespace Meter_Config.ViewModel

@@ -16,10 +16,10 @@ namespace Meter_Config.ViewModel
 
         private Dictionary<string, GatewayType> _description = new Dictionary<string, GatewayType>()
         {
-            { "Ethernet <-> RS-485№1", GatewayType.EthernetToRS485_1},
-            { "Ethernet <-> RS-485№2", GatewayType.EthernetToRS485_2},
-            { "GSM <-> RS-485№1", GatewayType.GSMToRS485_1},
-            { "GSM <-> RS-485№2", GatewayType.GSMToRS485_2},
+            { "Ethernet <-> RS-485№1", GatewayType.EthernetOverRs485Port1},
+            { "Ethernet <-> RS-485№2", GatewayType.EthernetOverRs485Port2},
+            { "GSM <-> RS-485№1", GatewayType.GsmOverRs485Port1},
+            { "GSM <-> RS-485№2", GatewayType.GsmOverRs485Port2},
         };
 
         private string _selectedGateway;

@@ -30,27 +30,27 @@ namespace Meter_Config.Managers
         { 
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Продолжительность последнего вскрытия корпуса:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Продолжительность последнего вскрытия корпуса:"),
                 Value = TimeSpan.FromSeconds(this.MeterOpenDuration).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Продолжительность последнего вскрытия крышки клеммников:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Продолжительность последнего вскрытия крышки клеммников:"),
                 Value = TimeSpan.FromSeconds(this.CoverOpenings).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Общая продолжительность вскрытия корпуса:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Общая продолжительность вскрытия корпуса:"),
                 Value = TimeSpan.FromSeconds(this.MeterFullOpenDuration).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Общая продолжительность вскрытия крышки клеммников:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Общая продолжительность вскрытия крышки клеммников:"),
                 Value = TimeSpan.FromSeconds(this.FullCoverOpenings).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Продолжительность последнего воздействия МП:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Продолжительность последнего воздействия МП:"),
                 Value = TimeSpan.FromSeconds(this.LastMagnetic).ToString(),
             },
             new ViewModel.CellStringModel
@@ -60,37 +60,37 @@ namespace Meter_Config.Managers
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Продолжительность последнего выхода напряжения за допустимые пределы свыше 10%:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Продолжительность последнего выхода напряжения за допустимые пределы свыше 10%:"),
                 Value = TimeSpan.FromSeconds(this.LastVoltageOut).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Общая продолжительность выхода напряжения за допустимые пределы свыше 10%:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Общая продолжительность выхода напряжения за допустимые пределы свыше 10%:"),
                 Value = TimeSpan.FromSeconds(this.VoltageOutTotal).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title =  AppTranslator.AllTranslatedContent["Продолжительность последнего нахождения реле в замкнутом состоянии:"][AppTranslator.LanguageKey] as string,
+                Title =  AppTranslator.GetTranslatedString("Продолжительность последнего нахождения реле в замкнутом состоянии:"),
                 Value = TimeSpan.FromSeconds(this.LastVoltageControl).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Общая продолжительность нахождения реле в замкнутом состоянии:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Общая продолжительность нахождения реле в замкнутом состоянии:"),
                 Value = TimeSpan.FromSeconds(this.VoltageControlTotal).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Продолжительность последнего ПОН свыше 20%:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Продолжительность последнего ПОН свыше 20%:"),
                 Value =  TimeSpan.FromSeconds(this.VoltageOut20LastDuration).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title =  AppTranslator.AllTranslatedContent["Общая продолжительность ПОН свыше 20%:"][AppTranslator.LanguageKey] as string,
+                Title =  AppTranslator.GetTranslatedString("Общая продолжительность ПОН свыше 20%:"),
                 Value =  TimeSpan.FromSeconds(this.VoltageOut20TotalDuration).ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title =  AppTranslator.AllTranslatedContent["Общее время наработки:"][AppTranslator.LanguageKey] as string,
+                Title =  AppTranslator.GetTranslatedString("Общее время наработки:"),
                 Value = TimeSpan.FromSeconds(this.WorkTime).ToString(),
             },
         };

@@ -14,42 +14,42 @@ namespace Meter_Config.Managers
         { 
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик срабатываний датчика магнитного поля:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик срабатываний датчика магнитного поля:"),
                 Value = this.MagneticField.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик вскрытий корпуса:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик вскрытий корпуса:"),
                 Value = this.MeterOpenings.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик вскрытий крышки клеммников:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик вскрытий крышки клеммников:"),
                 Value = this.CoverOpenings.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик коррекций (конфигурирований):"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик коррекций (конфигурирований):"),
                 Value = this.Configuration.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик срабатываний реле на размыкание:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик срабатываний реле на размыкание:"),
                 Value = this.VoltageControl.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title = AppTranslator.AllTranslatedContent["Счетчик количества выходов напряжения за допустимые пределы свыше 10%:"][AppTranslator.LanguageKey] as string,
+                Title = AppTranslator.GetTranslatedString("Счетчик количества выходов напряжения за допустимые пределы свыше 10%:"),
                 Value =  VoltageOut.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title =  AppTranslator.AllTranslatedContent["Счетчик количества ПОН при отклонении на 20% и более:"][AppTranslator.LanguageKey] as string,
+                Title =  AppTranslator.GetTranslatedString("Счетчик количества ПОН при отклонении на 20% и более:"),
                 Value = VoltageOut20Percent.ToString(),
             },
             new ViewModel.CellStringModel
             {
-                Title =  AppTranslator.AllTranslatedContent["Счётчик обнуления учтённой энергии:"][AppTranslator.LanguageKey] as string,
+                Title =  AppTranslator.GetTranslatedString("Счётчик обнуления учтённой энергии:"),
                 Value = EnergyReset.ToString(),
             },
         };

@@ -1,4 +1,5 @@
 using DLMSClient.Net;
+using DLMSClient.Net.BaseTypes;
 using DLMSClient.Net.MeterVariants;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;

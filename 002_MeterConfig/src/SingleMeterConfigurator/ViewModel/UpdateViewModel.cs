@@ -1,8 +1,6 @@
-using DeviceUpdateLibrary.Models;
 using GalaSoft.MvvmLight;
 using MainWindowLib;
 using Meter_Config.Managers;
-using ReportSenderLib;
 using UpdateLibrary;
 
 namespace Meter_Config.ViewModel

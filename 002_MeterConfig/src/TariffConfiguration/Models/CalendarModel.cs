@@ -40,7 +40,7 @@ namespace Meter_Config.ViewModel
                     for (int imonth = 1; imonth <= 12; imonth++)
                     {
                         var month = new Month(imonth, iyear);
-                        month.ApplySeassons(daysModels, weekModels, seasonsModels, specialDaysModels, weekNumber, dayNumber, activationDate, ref weekNumber, ref dayNumber);
+                        month.ApplySeassons(daysModels, weekModels, seasonsModels, specialDaysModels, weekNumber, dayNumber, activationDate, out weekNumber, out dayNumber);
                     }
                 }
             }
@@ -50,7 +50,7 @@ namespace Meter_Config.ViewModel
             {
                 try 
                 {
-                    month.ApplySeassons(daysModels, weekModels, seasonsModels, specialDaysModels, weekNumber, dayNumber, activationDate, ref weekNumber, ref dayNumber);
+                    month.ApplySeassons(daysModels, weekModels, seasonsModels, specialDaysModels, weekNumber, dayNumber, activationDate, out weekNumber, out dayNumber);
                 }
                 catch(Exception)
                 {

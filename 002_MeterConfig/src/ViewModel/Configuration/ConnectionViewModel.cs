@@ -1,13 +1,11 @@
 using System;
 using Meter_Config.Properties;
 using System.Windows;
-using DLMSClient.Net.CommonDlmsModels;
 using DLMSClient.Net.MeterVariants;
 using Meter_Config.Managers;
 using Meter_Config.Models;
 using Meter_Config.Models.Journals;
 using Meter_Config.ViewModel.Configuration;
-using UpdateLibrary.Models;
 
 namespace Meter_Config.ViewModel
 {

@@ -1,5 +1,4 @@
 using System;
-using DLMSClient.Net.HelpersClasses;
 using DLMSClient.Net.MeterVariants;
 
 namespace Meter_Config.Models.AchieveModels

@@ -1,6 +1,6 @@
 using DLMSClient.Net;
-using Meter_Config.MVVMTools;
 using Meter_Config.Properties;
+using Meter_Config.ViewModel;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;

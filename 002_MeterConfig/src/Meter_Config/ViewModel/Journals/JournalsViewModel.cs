@@ -13,7 +13,6 @@ using System.Data;
 using System.Linq;
 using System.Collections.Generic;
 using static DLMSClient.Net.BaseTypes.AppTranslator;
-using DLMSClient.Net.Logic.DlmsProfile;
 using DLMSClient.Net.DlmsEventsProfiles;
 using DLMSClient.Net.MeterVariants;
 using System;

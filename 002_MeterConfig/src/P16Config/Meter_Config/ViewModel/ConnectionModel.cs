@@ -2,9 +2,6 @@ using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Meter_Config.Managers;
-using MainWindowLib.Extensions;
-using Meter_Config.Notifications;
-using MainWindowLib.ViewModels;
 
 namespace Meter_Config.ViewModel
 {

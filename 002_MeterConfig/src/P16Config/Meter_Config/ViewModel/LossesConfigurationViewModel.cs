@@ -1,7 +1,6 @@
 using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight.Command;
 using Meter_Config.Managers;
-using Meter_Config.MVVM;
 using Newtonsoft.Json;
 
 namespace Meter_Config.ViewModel

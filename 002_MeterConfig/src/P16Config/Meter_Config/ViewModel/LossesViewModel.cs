@@ -1,6 +1,5 @@
 using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight.Command;
-using Meter_Config.MVVM;
 using Meter_Config.Managers;
 
 namespace Meter_Config.ViewModel

@@ -11,7 +11,6 @@ using Meter_Config.ViewModel;
 using Microsoft.Win32;
 
 using Meter_Config.Managers;
-using Meter_Config.Models.AchieveModels.Factory;
 using Meter_Config.Models.CSV;
 using Meter_Config.Models.Option;
 using Meter_Config.Properties;
@@ -29,7 +28,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using DLMSClient.Net.MeterVariants.ArchiveModels;
 using LiveCharts;
 using LiveCharts.Configurations;
 using LiveCharts.Wpf;

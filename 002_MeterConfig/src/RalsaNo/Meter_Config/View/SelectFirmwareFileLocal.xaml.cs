@@ -1,6 +1,5 @@
 using DLMSClient.Net;
 using DLMSClient.Net.BaseTypes;
-using DLMSClient.Net.BaseTypes.Codes;
 using DLMSClient.Net.MeterVariants;
 using Meter_Config.ViewModel;
 using System.Windows;

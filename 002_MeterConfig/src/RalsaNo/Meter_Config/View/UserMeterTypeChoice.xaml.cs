@@ -1,6 +1,5 @@
 using DLMSClient.Net;
 using DLMSClient.Net.BaseTypes;
-using DLMSClient.Net.BaseTypes.Codes;
 using DLMSClient.Net.MeterVariants;
 using System;
 using System.Threading;
@@ -29,14 +28,14 @@ namespace Meter_Config.View
             switch (MeterTypeTxt)
             {
                 case "Нартис-И100":
-                    selectedMeterType = MeterVariants.BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new KFSinglePhase(client, 1u));
+                    selectedMeterType = BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new KFSinglePhase(client, 1u));
                         break;
                 case "Нартис-И300":
-                        selectedMeterType = MeterVariants.BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new KFThreePhase(client, 1u));
+                        selectedMeterType = BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new KFThreePhase(client, 1u));
 
                     break;
                 case "Нартис-100":
-                        selectedMeterType = MeterVariants.BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new GarlaniaSinglePhase(client, 1u));
+                        selectedMeterType = BaseMeter.TryToConnectSelectedMeter(client, default(CancellationToken), new GarlaniaSinglePhase(client, 1u));
 
                     break;
             }

@@ -27,7 +27,6 @@ using GalaSoft.MvvmLight.Threading;
 using System.Windows;
 using System.Windows.Documents;
 using System.Globalization;
-using GalaSoft.MvvmLight.Views;
 using System.Timers;
 using MainWindowLib;
 using System.Security.Policy;
@@ -97,6 +96,11 @@ namespace Meter_Config.Managers
             return CurrentMeter.GetWritePeriod(token);
         }
 
+        public bool ReadWritePeriod(Action<Response<uint>> callback)
+        {
+            return HandleGetMethod(callback, GetWritePeriod, AppTranslator.GetTranslatedString("Получение периода записи ..."), AppTranslator.GetTranslatedString("Получение периода записи завершено"), AppTranslator.GetTranslatedString("Ошибка при получение периода записи"));
+        }
+
         public bool SetWritePeriod(uint value, Action callback)
         {
             return AddActionToQueue(new Task(() =>
@@ -130,7 +134,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при отправке периода записи"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при отправке периода записи"));
                 }
 
                 callback();
@@ -152,7 +156,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи даты окончания периода"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи даты окончания периода"));
                 }
             }));
         }
@@ -174,7 +178,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при чтении даты окончания периода"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при чтении даты окончания периода"));
                 }
             }));
         }
@@ -218,7 +222,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при сбросе журналов"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при сбросе журналов"));
                 }
             }));
         }
@@ -227,7 +231,7 @@ namespace Meter_Config.Managers
 
         public bool ResetCurrentProfile()
         {
-            return HandleGetMethod(null, ResetCurrentProfile, AppTranslator.AllTranslatedContent["Сброс профиля нагрузки ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Сброс профиля нагрузки завершен"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при сбросе профиля нагрузки"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetCurrentProfile, AppTranslator.GetTranslatedString("Сброс профиля нагрузки ..."), AppTranslator.GetTranslatedString("Сброс профиля нагрузки завершен"), AppTranslator.GetTranslatedString("Ошибка при сбросе профиля нагрузки"));
         }
 
 
@@ -236,9 +240,9 @@ namespace Meter_Config.Managers
             return HandleGetMethod(callback, (CancellationToken token) =>
             {
                 return ReadLoadProfile(startTime, endTime, token);
-            }, AppTranslator.AllTranslatedContent["Обновление профиля нагрузки ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление профиля нагрузки завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Ошибка при обновлении профиля нагрузки"][AppTranslator.LanguageKey]);
+            }, AppTranslator.GetTranslatedString("Обновление профиля нагрузки ..."),
+            AppTranslator.GetTranslatedString("Обновление профиля нагрузки завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении профиля нагрузки"));
         }
 
         public bool ReadHourProfile(DateTime? startTime, DateTime? endTime, Action<Response<BaseArchive>> callback)
@@ -246,9 +250,9 @@ namespace Meter_Config.Managers
             return HandleGetMethod(callback, (CancellationToken token) =>
             {
                 return ReadHourProfile(startTime, endTime, token);
-            }, AppTranslator.AllTranslatedContent["Обновление часового профиля ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление часового профиля завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Ошибка при обновлении часового профиля"][AppTranslator.LanguageKey]);
+            }, AppTranslator.GetTranslatedString("Обновление часового профиля ..."),
+            AppTranslator.GetTranslatedString("Обновление часового профиля завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении часового профиля"));
         }
 
         public bool ReadDayProfile(DateTime? startTime, DateTime? endTime, Action<Response<BaseArchive>> callback)
@@ -256,9 +260,9 @@ namespace Meter_Config.Managers
             return HandleGetMethod(callback, (CancellationToken token) =>
             {
                 return ReadDayProfile(startTime, endTime, token);
-            }, AppTranslator.AllTranslatedContent["Обновление ежесуточного профиля ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление ежесуточного профиля завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Ошибка при обновлении ежесуточного профиля"][AppTranslator.LanguageKey]);
+            }, AppTranslator.GetTranslatedString("Обновление ежесуточного профиля ..."),
+            AppTranslator.GetTranslatedString("Обновление ежесуточного профиля завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении ежесуточного профиля"));
         }
 
         public bool ReadMonthProfile(DateTime? startTime, DateTime? endTime, Action<Response<BaseArchive>> callback)
@@ -266,9 +270,9 @@ namespace Meter_Config.Managers
             return HandleGetMethod(callback, (CancellationToken token) =>
             {
                 return ReadMonthProfile(startTime, endTime, token);
-            }, AppTranslator.AllTranslatedContent["Обновление ежемесячного профиля ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление ежемесячного профиля завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Ошибка при обновлении ежемесячного профиля"][AppTranslator.LanguageKey]);
+            }, AppTranslator.GetTranslatedString("Обновление ежемесячного профиля ..."),
+            AppTranslator.GetTranslatedString("Обновление ежемесячного профиля завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении ежемесячного профиля"));
         }
 
         public bool ReadYearProfile(DateTime? startTime, DateTime? endTime, Action<Response<BaseArchive>> callback)
@@ -276,9 +280,9 @@ namespace Meter_Config.Managers
             return HandleGetMethod(callback, (CancellationToken token) =>
             {
                 return ReadYearProfile(startTime, endTime, token);
-            }, AppTranslator.AllTranslatedContent["Обновление годового профиля ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление годового профиля завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Ошибка при обновлении годового профиля"][AppTranslator.LanguageKey]);
+            }, AppTranslator.GetTranslatedString("Обновление годового профиля ..."),
+            AppTranslator.GetTranslatedString("Обновление годового профиля завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении годового профиля"));
         }
 
         private Response<BaseArchive> ReadLoadProfile(DateTime? startTime, DateTime? endTime, CancellationToken token)
@@ -329,7 +333,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при сбросе текущих показаний"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при сбросе текущих показаний"));
                 }
             }));
         }
@@ -350,14 +354,14 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при сбросе текущих показаний"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при сбросе текущих показаний"));
                 }
             }));
         }
 
         public bool ResetDayProfile()
         {
-            return HandleGetMethod(null, ResetDayProfile, AppTranslator.AllTranslatedContent["Сброс ежесуточного профиля ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Сброс ежесуточного профиля завершен"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при сбросе ежесуточного профиля"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetDayProfile, AppTranslator.GetTranslatedString("Сброс ежесуточного профиля ..."), AppTranslator.GetTranslatedString("Сброс ежесуточного профиля завершен"), AppTranslator.GetTranslatedString("Ошибка при сбросе ежесуточного профиля"));
         }
 
         private Response ResetDayProfile(CancellationToken token)
@@ -367,7 +371,7 @@ namespace Meter_Config.Managers
 
         public bool ResetMonthProfile()
         {
-            return HandleGetMethod(null, ResetMonthProfile, AppTranslator.AllTranslatedContent["Сброс ежемесячного профиля ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Сброс ежемесячного профиля завершен"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при сбросе ежемесячного профиля"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetMonthProfile, AppTranslator.GetTranslatedString("Сброс ежемесячного профиля ..."), AppTranslator.GetTranslatedString("Сброс ежемесячного профиля завершен"), AppTranslator.GetTranslatedString("Ошибка при сбросе ежемесячного профиля"));
         }
 
         private Response ResetMonthProfile(CancellationToken token)
@@ -377,7 +381,7 @@ namespace Meter_Config.Managers
 
         public bool ResetYearProfile()
         {
-            return HandleGetMethod(null, ResetYearProfile, AppTranslator.AllTranslatedContent["Сброс годового профиля ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Сброс годового профиля завершен"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при сбросе годового профиля"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetYearProfile, AppTranslator.GetTranslatedString("Сброс годового профиля ..."), AppTranslator.GetTranslatedString("Сброс годового профиля завершен"), AppTranslator.GetTranslatedString("Ошибка при сбросе годового профиля"));
         }
 
         private Response ResetYearProfile(CancellationToken token)
@@ -387,7 +391,7 @@ namespace Meter_Config.Managers
 
         public bool ResetHourProfile()
         {
-            return HandleGetMethod(null, ResetHourProfile, AppTranslator.AllTranslatedContent["Сброс часового профиля ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Сброс часового профиля завершен"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при сбросе часового профиля"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetHourProfile, AppTranslator.GetTranslatedString("Сброс часового профиля ..."), AppTranslator.GetTranslatedString("Сброс часового профиля завершен"), AppTranslator.GetTranslatedString("Ошибка при сбросе часового профиля"));
         }
 
         private Response ResetHourProfile(CancellationToken token)
@@ -755,7 +759,7 @@ namespace Meter_Config.Managers
 
         public bool ReadTariffSchecdule(Action<DLMSSchedule> callback)
         {
-            return ExecuteGetMethod(callback, new DLMSSchedule(), GetTariffSchecdule, AppTranslator.AllTranslatedContent["Чтение тарифного расписания..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Чтение тарифного расписания завершено"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при чтении тарифного расписания"][AppTranslator.LanguageKey]);
+            return ExecuteGetMethod(callback, new DLMSSchedule(), GetTariffSchecdule, AppTranslator.GetTranslatedString("Чтение тарифного расписания..."), AppTranslator.GetTranslatedString("Чтение тарифного расписания завершено"), AppTranslator.GetTranslatedString("Ошибка при чтении тарифного расписания"));
         }
 
         private void GetTariffSchecdule(ref DLMSSchedule result, CancellationToken token)
@@ -1044,7 +1048,7 @@ namespace Meter_Config.Managers
                     }
                     catch (Exception ex)
                     {
-                        HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при чтении потерь"][AppTranslator.LanguageKey]);
+                        HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при чтении потерь"));
                     }
                 }
                 callback(resultModel);
@@ -1099,7 +1103,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при получение конфигурации потерь"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при получение конфигурации потерь"));
                 }
                 callback(resultModel);
             }));
@@ -1132,7 +1136,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи конфигурации потерь"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи конфигурации потерь"));
                 }
                 callback();
             }));
@@ -1152,6 +1156,11 @@ namespace Meter_Config.Managers
         public bool ForcePush(Action<Response> callback)
         {
             return HandleGetMethod(callback, ForcePush, "Выполнение метода...", "Выполнение метода завершено", "Ошибка при выполнение метода");
+        }
+
+        public bool PushCurrentStateReset(Action<Response> callback)
+        {
+            return HandleGetMethod(callback, CurrentMeter.ResetPushState, "Сброс текущего состояния ...", "Сброс текущего состояния завершен", "Ошибка при сбросе текущего состояния");
         }
 
         private Response<PushSetupSpodes3Model> GetSpodes3PushSetup(CancellationToken token)
@@ -1280,7 +1289,7 @@ namespace Meter_Config.Managers
 
         public bool ReadGsmSetup(Action<Response<GsmInfo>> callback)
         {
-            return HandleGetMethod(callback, GetGsmSetup, AppTranslator.AllTranslatedContent["Чтение конфигурации GSM ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Чтение конфигурации GSM завершено"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка чтения конфигурации GSM"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(callback, GetGsmSetup, AppTranslator.GetTranslatedString("Чтение конфигурации GSM ..."), AppTranslator.GetTranslatedString("Чтение конфигурации GSM завершено"), AppTranslator.GetTranslatedString("Ошибка чтения конфигурации GSM"));
         }
 
         private Response<GsmInfo> GetGsmSetup(CancellationToken token)
@@ -1293,7 +1302,7 @@ namespace Meter_Config.Managers
             catch (ModuleGSMException ex)
             {
                 response = new Response<GsmInfo>() { IsOk = true };
-                StatusPanelHelper.UpdateStatus(AppTranslator.AllTranslatedContent[ex.ErrorDescription]);
+                StatusPanelHelper.UpdateStatus(AppTranslator.GetTranslatedString(ex.ErrorDescription));
                 response.Value = new GsmInfo();
                 response.Value.otherInfo = ex.ErrorDescription;
 
@@ -1318,14 +1327,14 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи конфигурации GSM"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи конфигурации GSM"));
                 }
             }));
         }
 
         public bool ResetModem()
         {
-            return HandleGetMethod(null, ResetModem, AppTranslator.AllTranslatedContent["Перезагрузка GSM ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Перезагрузка GSM завершена"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка при перезагрузке GSM"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(null, ResetModem, AppTranslator.GetTranslatedString("Перезагрузка GSM ..."), AppTranslator.GetTranslatedString("Перезагрузка GSM завершена"), AppTranslator.GetTranslatedString("Ошибка при перезагрузке GSM"));
         }
 
         private Response ResetModem(CancellationToken token)
@@ -1335,7 +1344,7 @@ namespace Meter_Config.Managers
 
         public bool ReadEthernetSetup(Action<Response<EthernetConfigurationNew>> callback)
         {
-            return HandleGetMethod(callback, GetEthernetSetup, AppTranslator.AllTranslatedContent["Чтение конфигурации Ethernet ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Чтение конфигурации Ethernet завершено"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка чтения конфигурации Ethernet"][AppTranslator.LanguageKey]);
+            return HandleGetMethod(callback, GetEthernetSetup, AppTranslator.GetTranslatedString("Чтение конфигурации Ethernet ..."), AppTranslator.GetTranslatedString("Чтение конфигурации Ethernet завершено"), AppTranslator.GetTranslatedString("Ошибка чтения конфигурации Ethernet"));
         }
 
         private Response<EthernetConfigurationNew> GetEthernetSetup(CancellationToken token)
@@ -1361,14 +1370,14 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи конфигурации Ethernet"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи конфигурации Ethernet"));
                 }
             }));
         }
 
         public bool ReadInterface(Action<List<HdlsModel>> callback)
         {
-            return ExecuteGetMethod(callback, new List<HdlsModel>(), GetInterface, AppTranslator.AllTranslatedContent["Чтение конфигурации RS-485 ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Чтение конфигурации RS-485 завершено"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка чтения конфигурации RS-485"][AppTranslator.LanguageKey]);
+            return ExecuteGetMethod(callback, new List<HdlsModel>(), GetInterface, AppTranslator.GetTranslatedString("Чтение конфигурации RS-485 ..."), AppTranslator.GetTranslatedString("Чтение конфигурации RS-485 завершено"), AppTranslator.GetTranslatedString("Ошибка чтения конфигурации RS-485"));
         }
 
         public bool ReadOpto(Action<OptoPortModel> callback)
@@ -1394,7 +1403,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка чтения конфигурации оптопорта"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка чтения конфигурации оптопорта"));
                 }
             }));
         }
@@ -1434,7 +1443,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи конфигурации RS-485"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи конфигурации RS-485"));
                 }
             }));
         }
@@ -1455,14 +1464,14 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи конфигурации оптопорта"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи конфигурации оптопорта"));
                 }
             }));
         }
 
         public bool ReadTelemetryMode(Action<IImpulseOutputs> callback)
         {
-            return ExecuteGetMethod(callback, CurrentMeter?.GetAllImpulseOutputs(), GetTelemetryMode, AppTranslator.AllTranslatedContent["Чтение режима импульсного выхода ..."][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Чтение режима импульсного выхода завершено"][AppTranslator.LanguageKey], AppTranslator.AllTranslatedContent["Ошибка чтения режима импульсного выхода"][AppTranslator.LanguageKey]);
+            return ExecuteGetMethod(callback, CurrentMeter?.GetAllImpulseOutputs(), GetTelemetryMode, AppTranslator.GetTranslatedString("Чтение режима импульсного выхода ..."), AppTranslator.GetTranslatedString("Чтение режима импульсного выхода завершено"), AppTranslator.GetTranslatedString("Ошибка чтения режима импульсного выхода"));
         }
 
         private void GetTelemetryMode(ref IImpulseOutputs result, CancellationToken token)
@@ -1485,7 +1494,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи режима импульсного выхода"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи режима импульсного выхода"));
                 }
                 callback();
             }));
@@ -1870,7 +1879,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при отключении нагрузки"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при отключении нагрузки"));
                 }
                 callback(GetControlModel());
             }));
@@ -1891,7 +1900,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при подключении нагрузки"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при подключении нагрузки"));
                 }
                 callback(GetControlModel());
             }));
@@ -1970,7 +1979,7 @@ namespace Meter_Config.Managers
             }
             catch (Exception ex)
             {
-                HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при обновлении ограничителей"][AppTranslator.LanguageKey]);
+                HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при обновлении ограничителей"));
             }
 
             return controlModel;
@@ -1994,7 +2003,7 @@ namespace Meter_Config.Managers
             }
             catch (Exception ex)
             {
-                HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при обновлении ограничителей"][AppTranslator.LanguageKey]);
+                HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при обновлении ограничителей"));
             }
             return limitersModel;
         }
@@ -2022,7 +2031,7 @@ namespace Meter_Config.Managers
             }
             catch (Exception ex)
             {
-                HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи ограничителей"][AppTranslator.LanguageKey]);
+                HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи ограничителей"));
             }
         }
 
@@ -2042,7 +2051,7 @@ namespace Meter_Config.Managers
             }
             catch (Exception ex)
             {
-                HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи режима управления нагрузкой"][AppTranslator.LanguageKey]);
+                HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи режима управления нагрузкой"));
             }
         }
         private void WtriteLimiters(List<Limiter> limiters)
@@ -2056,7 +2065,7 @@ namespace Meter_Config.Managers
             }
             catch (Exception ex)
             {
-                HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи ограничителей"][AppTranslator.LanguageKey]);
+                HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи ограничителей"));
             }
         }
         private CancellationTokenSource tokenSource = new CancellationTokenSource();
@@ -2295,7 +2304,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при установке часового пояса"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при установке часового пояса"));
                 }
             }));
         }
@@ -2315,7 +2324,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при жесткой коррекции времени"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при жесткой коррекции времени"));
                 }
 
                 callback();
@@ -2337,7 +2346,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка мягкой коррекции"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка мягкой коррекции"));
                 }
                 callback();
             }));
@@ -2358,7 +2367,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка записи"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка записи"));
                 }
             }));
         }
@@ -2379,7 +2388,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка чтения"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка чтения"));
                 }
             }));
         }
@@ -2501,7 +2510,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при обновлении энергии"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при обновлении энергии"));
                 }
             }));
         }
@@ -2717,7 +2726,7 @@ namespace Meter_Config.Managers
                 {
 
                     client?.linkInterface?.Close();
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка подключения"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка подключения"));
                     callback(false);
                     return;
                 }
@@ -2861,7 +2870,7 @@ namespace Meter_Config.Managers
                 catch (Exception ex)
                 {
                     client.CloseConnection();
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при подключении"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при подключении"));
                     callback(false);
                 }
             }));
@@ -2917,14 +2926,29 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи конфигурации шлюза"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи конфигурации шлюза"));
                 }
             }));
         }
         public bool GetDayZones(Action<Response<DayZonesConfiguration>> callback) => HandleGetMethod(callback, CurrentMeter.GetDayZonesConfiguration,
-            AppTranslator.AllTranslatedContent["Обновление зон суток ..."][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Обновление зон суток завершено"][AppTranslator.LanguageKey],
-            AppTranslator.AllTranslatedContent["Не удалось обновить зоны суток"][AppTranslator.LanguageKey]);
+            AppTranslator.GetTranslatedString("Обновление зон суток ..."),
+            AppTranslator.GetTranslatedString("Обновление зон суток завершено"),
+            AppTranslator.GetTranslatedString("Не удалось обновить зоны суток"));
+
+        public bool GetPassportData(Action<PassportDataModel> callback) => HandleGetMethod(callback, CurrentMeter.GetPassportData,
+            AppTranslator.GetTranslatedString("Чтение паспортных данных ..."),
+            AppTranslator.GetTranslatedString("Чтение паспортных данных завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при чтении паспортных данных"));
+
+        public bool ReadNetworkSettings(Action<NetworkStateModel> callback) => HandleGetMethod(callback, CurrentMeter.GetNetworkState,
+            AppTranslator.GetTranslatedString("Обновление параметров сети ..."),
+            AppTranslator.GetTranslatedString("Обновление параметров сети завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении параметров сети"));
+
+        public bool GetQuality(Action<Response<CurrentQuality>> callback) => HandleGetMethod(callback, CurrentMeter.GetNetworkQuality,
+            AppTranslator.GetTranslatedString("Обновление показателей качества ..."),
+            AppTranslator.GetTranslatedString("Обновление показателей качества завершено"),
+            AppTranslator.GetTranslatedString("Ошибка при обновлении показателей качества"));
 
         public void WriteDayZonesConfiguration(DayZonesConfiguration model)
         {
@@ -2941,7 +2965,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при записи конфигурации зон суток"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при записи конфигурации зон суток"));
                 }
             }));
         }
@@ -2968,7 +2992,7 @@ namespace Meter_Config.Managers
                 }
                 catch (Exception ex)
                 {
-                    HandleExeption(ex, AppTranslator.AllTranslatedContent["Ошибка при чтении конфигурации шлюза"][AppTranslator.LanguageKey]);
+                    HandleExeption(ex, AppTranslator.GetTranslatedString("Ошибка при чтении конфигурации шлюза"));
                 }
                 callback(model);
             }));

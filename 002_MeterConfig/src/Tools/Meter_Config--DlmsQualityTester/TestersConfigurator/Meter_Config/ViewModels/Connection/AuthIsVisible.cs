@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using DLMSClient.Net;
-using DLMSClient.Net.Dlms;
 using MeterManagerDataBase;
 
 namespace Meter_Config.ViewModel

@@ -5,10 +5,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using DLMSClient.Net;
 using DLMSClient.Net.BaseTypes;
-using DLMSClient.Net.Gateway;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Meter_Config.Managers;
+using Meter_Config.Models;
 using Meter_Config.Properties;
 using MeterManagerDataBase;
 
@@ -64,7 +64,7 @@ namespace Meter_Config.ViewModel
         private void LoadDefaults()
         {
             SelectedConnection = ConnectionItem.Load();
-            DeviceAdressModel = DeviceAdressViewModel.Load();
+            DeviceAdressModel = DeviceAdressViewModel.Load(false);
             GatewayModel = GatewayViewModel.Load();
             TCP = TCPModel.Load();
             Opto = OptoModel.Load();
@@ -261,7 +261,7 @@ namespace Meter_Config.ViewModel
             {
                 if (DlmsManager.Instance.IsGatewaySupported)
                 {
-                    if (DlmsManager.Instance.ConfigureGateway(GatewayModel.GetGatewayType(), (uint)GatewayModel.Timeout).IsOk)
+                    if (DlmsManager.Instance.ConfigureGateway(GatewayModel.GetGatewayType(), (uint)GatewayModel.Timeout, DlmsManager.Instance.GetCancellationToken()).IsOk)
                     {
                         new Task(() =>
                         {
@@ -384,17 +384,17 @@ namespace Meter_Config.ViewModel
         public List<ConnectionItem> ConnectionsItems { get => _connectionsItems; set => Set(ref _connectionsItems, value); }
 
         public string LabelConnectionSettings => AppTranslator.AllTranslatedContent["Параметры подключения"][AppTranslator.LanguageKey] + ":";
-        public string LabelConnectionType => AppTranslator.AllTranslatedContent["Тип подключения :"][AppTranslator.LanguageKey];
+        public string LabelConnectionType => AppTranslator.GetTranslatedString("Тип подключения :");
 
-        public string OptoTitle => AppTranslator.AllTranslatedContent["Оптопорт"][AppTranslator.LanguageKey];
+        public string OptoTitle => AppTranslator.GetTranslatedString("Оптопорт");
 
-        public string RSTitle => AppTranslator.AllTranslatedContent["RS-485"][AppTranslator.LanguageKey];
+        public string RSTitle => AppTranslator.GetTranslatedString("RS-485");
 
-        public string TCPTitle => AppTranslator.AllTranslatedContent["TCP/IP"][AppTranslator.LanguageKey];
+        public string TCPTitle => AppTranslator.GetTranslatedString("TCP/IP");
 
-        public string GSMTitle => AppTranslator.AllTranslatedContent["GSM/CSD"][AppTranslator.LanguageKey];
+        public string GSMTitle => AppTranslator.GetTranslatedString("GSM/CSD");
 
-        public string RFTitle => AppTranslator.AllTranslatedContent["RF-433"][AppTranslator.LanguageKey];
+        public string RFTitle => AppTranslator.GetTranslatedString("RF-433");
 
         public string PortTitle => AppTranslator.AllTranslatedContent["Порт"][AppTranslator.LanguageKey] + @":";
         public string HostTitle => AppTranslator.AllTranslatedContent["Хост"][AppTranslator.LanguageKey] + @":";

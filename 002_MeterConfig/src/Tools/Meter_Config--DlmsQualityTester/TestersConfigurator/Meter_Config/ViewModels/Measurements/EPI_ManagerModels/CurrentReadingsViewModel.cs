@@ -1,5 +1,4 @@
 using DLMSClient.Net.BaseTypes;
-using DLMSClient.Net.Dlms;
 using GalaSoft.MvvmLight.Command;
 using Meter_Config.Managers;
 using Meter_Config.Models;
@@ -45,22 +44,22 @@ namespace Meter_Config.ViewModel
 
         public string EnergyTitle
         {
-            get => AppTranslator.AllTranslatedContent["Энергия нарастающим итогом"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Энергия нарастающим итогом");
         }
 
         public string ReadFromMeterTitle
         {
-            get => AppTranslator.AllTranslatedContent["Считать из прибора"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Считать из прибора");
         }
 
         public string SaveDataAsFileTitle
         {
-            get => AppTranslator.AllTranslatedContent["Сохранить данные в файл"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Сохранить данные в файл");
         }
 
         public string ApplyTransformationTitle
         {
-            get => AppTranslator.AllTranslatedContent["Применять коэффициенты трансформации"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Применять коэффициенты трансформации");
         }
 
         public string TimestampTitle
@@ -70,12 +69,12 @@ namespace Meter_Config.ViewModel
 
         public string TariffTitle
         {
-            get => AppTranslator.AllTranslatedContent["Тариф"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("Тариф");
         }
 
         public string AplusTitle
         {
-            get => AppTranslator.AllTranslatedContent["A+"][AppTranslator.LanguageKey];
+            get => AppTranslator.GetTranslatedString("A+");
         }
 
         public bool NeedApplyTransformation

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Meter_Config.ViewModel
+{
+    public class AutomaticSwitchOnModel
+    {
+        public Visibility Visibility { get; set; }
+
+        public int Count { get; set; }
+    }
+}

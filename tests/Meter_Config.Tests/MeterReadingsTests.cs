@@ -1,0 +1,97 @@
+using System.Linq;
+using Xunit;
+
+namespace Meter_Config.Tests
+{
+    public class MeterReadingsTests : MeterTestBase
+    {
+        public MeterReadingsTests(MeterStandInFixture fixture) : base(fixture) { }
+
+        [Fact]
+        public void GetPassportData_ReadsTheMetersIdentity()
+        {
+            var passport = Meter.GetPassportData(T);
+
+            Assert.True(passport.IsOk);
+            Assert.Equal("12345678", passport.GetSerial());
+            Assert.Equal("СТЭМ-300", passport.GetMeterType());
+            var values = passport.GetDictionary().Values;
+            Assert.Contains("STEM", values);
+            Assert.Contains("15.01.2024", values);
+            Assert.Contains("0.5.7.15", values);
+            Assert.Contains("T1", values);
+            Assert.Equal(12345678u, Meter.CurrentSerial);
+        }
+
+        [Fact]
+        public void GetNetworkState_AppliesTheScalers()
+        {
+            var state = Meter.GetNetworkState(T);
+
+            Assert.True(state.IsOk);
+            var p = state.ParametersProfile;
+            Assert.Equal(new double?[] { 5.123, 5.011, 4.987 }, p.Amperage);
+            Assert.Equal(230.1, p.Voltage[0].Value, 6);
+            Assert.Equal(3.37, p.ActivePower[3].Value, 6);
+            Assert.Equal(50.01, p.Frequency.Value, 6);
+            Assert.Equal(25, state.Temperature);
+            Assert.Equal(120, state.InphaseAngles[1].Value, 6);
+            Assert.Equal(0.104, state.Tan[0].Value, 6);
+            Assert.Equal(36, state.MaxPower[3].Value, 6);
+        }
+
+        [Fact]
+        public void GetNetworkQuality_ReadsUnbalanceFlickerAndZones()
+        {
+            var quality = Meter.GetNetworkQuality(T);
+
+            Assert.True(quality.IsOk);
+            Assert.Equal(1.5, quality.Value.ZeroUnsimmetryCoef.Value, 6);
+            Assert.Equal(1.2, quality.Value.ReverseUnsimmetryCoef.Value, 6);
+            Assert.Equal(0.47, quality.Value.FlickerB.Value, 6);
+            Assert.Equal(3600u, quality.Value.CurrentDuration);
+            Assert.Equal(1800u, quality.Value.HighZoneDuration);
+            Assert.Equal((byte)1, quality.Value.CurrentDayZone);
+        }
+
+        [Fact]
+        public void GetEnergyReport_ReadsSumAndTariffs()
+        {
+            var report = Meter.GetEnergyReport(T);
+
+            Assert.True(report.IsOk);
+            Assert.Equal(1234.567, report.Value.SummaryEnergy.ActiveImport.DoubleValue, 6);
+            Assert.Equal(345.678, report.Value.SummaryEnergy.ReactiveImport.DoubleValue, 6);
+            Assert.Equal(8, report.Value.EnergyByTariffs.Count);
+            Assert.Equal(411.523, report.Value.EnergyByTariffs[1].ActiveImport.DoubleValue, 6);
+            Assert.Equal(new System.DateTime(2024, 5, 1, 12, 0, 0), report.Value.TimeStamp.Value.DateTime);
+        }
+
+        [Fact]
+        public void ResetCurrentReadingsAndMaxPower_ZeroTheRegisters()
+        {
+            Assert.Equal(1234567, Meter.Client.ReadRegister<double>("1.0.1.8.0.255", T).Value);
+
+            Assert.True(Meter.ResetCurrentReadings(T).IsOk);
+            Assert.True(Meter.RestMaxPower(T).IsOk);
+
+            Assert.Equal(0, Meter.Client.ReadRegister<double>("1.0.1.8.0.255", T).Value);
+            Assert.Equal(0, Meter.Client.ReadRegister<double>("1.0.2.8.0.255", T).Value);
+            Assert.Equal(0, Meter.Client.ReadRegister<double>("1.0.15.6.0.255", T).Value);
+        }
+
+        [Fact]
+        public void ReadTelemetryProfile_ReadsEveryRow()
+        {
+            var telemetry = Meter.ReadTelemetryProfile(T);
+
+            Assert.True(telemetry.IsOk);
+            Assert.Equal(3, telemetry.Value.Length);
+            var last = telemetry.Value.Last();
+            Assert.Equal(new System.DateTime(2024, 5, 1, 12, 0, 20), last.TimeStamp.Value.DateTime);
+            Assert.Equal(230.1, last.VoltageA.Value, 6);
+            Assert.Equal(5.123, last.AmperageA.Value, 6);
+            Assert.Equal(3.37, last.ActivePower.DoubleValue, 6);
+        }
+    }
+}
