@@ -1,5 +1,5 @@
 // Short example of DLMSClient.Net: connect to a meter over TCP, identify it, print its passport data and energy report.
-// Arguments: [host] [port] [reader|configurator|public] [password]
+// Arguments: [host] [port] [Reader|ConfiguratorAccess|Public] [password] (defaults: 127.0.0.1 4059 Reader 12345678)
 using System;
 using System.Linq;
 using System.Threading;

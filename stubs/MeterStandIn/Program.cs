@@ -20,6 +20,8 @@ namespace MeterStandIn
                 if (line.StartsWith("push "))
                     server.Push(line.Substring(5).Trim());
             }
+            if (line == null)
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             server.Stop();
         }
     }

@@ -1,3 +1,4 @@
+// Plain stand-in for the RF dongle link: the dongle's own protocol is not known, so the meter is chosen with an "ADDR <number>" line over its serial port.
 using System.Text;
 
 namespace DLMSClient.Net

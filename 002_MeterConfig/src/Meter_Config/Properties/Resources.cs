@@ -14,7 +14,6 @@ namespace Meter_Config.Properties
 
         internal static byte[] EventProfileTemplate => (byte[])ResourceManager.GetObject("EventProfileTemplate");
 
-        internal static byte[] PqpReport => (byte[])ResourceManager.GetObject("PqpReport");
 
         internal static byte[] NetworkReport => (byte[])ResourceManager.GetObject("NetworkReport");
     }
