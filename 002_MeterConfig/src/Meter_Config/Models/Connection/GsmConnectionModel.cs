@@ -1,36 +1,13 @@
 using DLMSClient.Net;
 using Meter_Config.Properties;
-using Meter_Config.ViewModel;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Configuration;
-using System.Threading.Tasks;
 
 namespace Meter_Config.Models
 {
     [SettingsSerializeAs(SettingsSerializeAs.Xml)]
-    public class GsmConnectionModel : BaseSettingsModel, IConnectionModel, IDataErrorInfo
+    public class GsmConnectionModel : PortModel
     {
-        public GsmConnectionModel()
-        {
-            UpdatePortsList();
-        }
-        string[] ports;
-        public string[] Ports
-        {
-            get => ports;
-            set => Set(() => Ports, ref ports, value);
-        }
-        string selectedPort;
-        public string SelectedPort
-        {
-            get => selectedPort;
-            set
-            {
-                Set(() => SelectedPort, ref selectedPort, value);
-                Save();
-            }
-        }
         string phoneNumber;
         public string PhoneNumber
         {
@@ -44,38 +21,15 @@ namespace Meter_Config.Models
 
         public override List<string> ValidatedProperties => new List<string>() { "SelectedPort", "PhoneNumber" };
 
-        public ILinkInterface GetLinkInterface()
+        public override ILinkInterface GetLinkInterface()
         {
-            return new GsmModemInterface(selectedPort, 9600, phoneNumber);
+            return new GsmModemInterface(SelectedPort, 9600, phoneNumber);
         }
 
-        public string Error => string.Empty;
+        public override string this[string columnName] =>
+            columnName == "PhoneNumber" ? (string.IsNullOrEmpty(PhoneNumber) ? "Не указан номер" : string.Empty) : base[columnName];
 
-        public override string this[string columnName]
-        {
-            get
-            {
-                string validationResult = string.Empty;
-                switch (columnName)
-                {
-                    case "SelectedPort":
-                        if (string.IsNullOrEmpty(SelectedPort))
-                            validationResult = "Не выбран порт";
-                        break;
-                    case "PhoneNumber":
-                        if (string.IsNullOrEmpty(PhoneNumber))
-                            validationResult = "Не указан номер";
-                        break;
-                }
-                return validationResult;
-            }
-        }
-
-        public void UpdatePortsList()
-        {
-            new Task(() => { Ports = ComInterface.GetPorts(); }).Start();
-        }
-        void Save()
+        protected override void Save()
         {
             ConnectionSettings.Default["SavedGSM"] = this;
             ConnectionSettings.Default.Save();

@@ -1,54 +1,18 @@
 using DLMSClient.Net;
 using Meter_Config.Properties;
-using Meter_Config.ViewModel;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Configuration;
-using System.Threading.Tasks;
 
 namespace Meter_Config.Models
 {
     [SettingsSerializeAs(SettingsSerializeAs.Xml)]
-    public class OptoModel : BaseSettingsModel, IConnectionModel, IDataErrorInfo
+    public class OptoModel : PortModel
     {
-        public OptoModel()
+        public override ILinkInterface GetLinkInterface()
         {
-            UpdatePortsList();
-        }
-        string[] ports;
-        public string[] Ports
-        {
-            get => ports;
-            set => Set(() => Ports, ref ports, value);
-        }
-        string selectedPort;
-        public string SelectedPort
-        {
-            get => selectedPort;
-            set
-            {
-                Set(() => SelectedPort, ref selectedPort, value);
-                Save();
-            }
+            return new ComInterface(SelectedPort, 9600, true);
         }
 
-        public override List<string> ValidatedProperties => new List<string>() { "SelectedPort" };
-
-        public ILinkInterface GetLinkInterface()
-        {
-            return new ComInterface(selectedPort, 9600, true);
-        }
-
-        public string Error => string.Empty;
-
-        public override string this[string columnName] =>
-            columnName == "SelectedPort" && string.IsNullOrEmpty(SelectedPort) ? "Не выбран порт" : string.Empty;
-
-        public void UpdatePortsList()
-        {
-            new Task(() => { Ports = ComInterface.GetPorts(); }).Start();
-        }
-        void Save()
+        protected override void Save()
         {
             ConnectionSettings.Default["SavedOpto"] = this;
             ConnectionSettings.Default.Save();
