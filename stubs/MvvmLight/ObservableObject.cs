@@ -2,10 +2,12 @@
 using System;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace GalaSoft.MvvmLight
 {
+    [XmlType("MvvmLightObservableObject")]
     public class ObservableObject : CommunityToolkit.Mvvm.ComponentModel.ObservableObject
     {
         public virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)

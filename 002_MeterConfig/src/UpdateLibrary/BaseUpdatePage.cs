@@ -16,6 +16,7 @@ namespace UpdateLibrary
             CheckCommand = new RelayCommand(UpdateManager.Instance.StartCheckUpdates);
             InstallCommand = new RelayCommand(() =>
             {
+                if (Status != UpdateStatus.AvailableUpdate) return;
                 Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateInstaller.exe"), Info.ZipLink);
             });
             UpdateManager.Instance.UpdateCheckCompleted += (status, info) =>

@@ -79,7 +79,7 @@ namespace DLMSClient.Net.MeterVariants
             else
             {
                 PuVersionString = puVersion;
-                PuVersion = Version.Parse(puVersion.Split('h').Last().Remove(0, 1).Replace(" ", "."));
+                PuVersion = Version.TryParse(puVersion, out var plainVersion) ? plainVersion : Version.Parse(puVersion.Split('h').Last().Remove(0, 1).Replace(" ", "."));
             }
         }
 

@@ -65,6 +65,7 @@ namespace Meter_Config.View
 
             var language=AppTranslator.IsRussian == true ? "Russian" : "English";
 
+            Directory.CreateDirectory(Path.GetDirectoryName(selectedLanguagePathFile));
             File.WriteAllText(selectedLanguagePathFile, language);
         }
 

@@ -219,7 +219,7 @@ namespace Meter_Config.ViewModel
                     {
                         var filePath = dialog.FileName;
                         File.WriteAllBytes(filePath, ms.ToArray());
-                        Process.Start(filePath);
+                        Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
                     }
 
                 }

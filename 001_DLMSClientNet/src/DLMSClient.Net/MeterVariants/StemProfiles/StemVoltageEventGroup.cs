@@ -58,7 +58,7 @@ namespace DLMSClient.Net.MeterVariants.StemProfiles
                 var unit = profile[i];
                 foreach (var eventString in unit.EventsStrings)
                 {
-                    if (eventString.StartsWith(Description))
+                    if (eventString.StartsWith(Description + " ("))
                         Units.Add(new VoltageGroupUnit(unit.Date, (uint)i, EventCode, eventString,0, 0, 0));
                 }
             }

@@ -63,7 +63,7 @@ namespace DLMSClient.Net.MeterVariants.StemProfiles
                 var unit = profile[i];
                 foreach (var es in unit.EventsStrings)
                 {
-                    if (es.StartsWith(Description))
+                    if (es == Description || es.StartsWith(Description + ", "))
                         Units.Add(new GroupUnit(unit.Date, (uint)i, EventCode, es));
                 }
             }

@@ -75,7 +75,7 @@ namespace DLMSClient.Net.DlmsEventsProfiles
                 var unit = profile[i];
                 foreach (string description in unit.EventsStrings)
                 {
-                    if (description.StartsWith(Description))
+                    if (description == Description || description.StartsWith(Description + ", "))
                         Units.Add(new GroupUnit(unit.Date, (uint) i, EventCode, description));
                 }
             }

@@ -38,7 +38,7 @@ namespace Meter_Config.ViewModel
                 try
                 {
                     var result = value.Row.ItemArray[0] as string;
-                    var dateTime = DateTime.Parse(result);
+                    var dateTime = DateTime.ParseExact(result, "d/M/yy HH:mm:ss", null);
                     ResultChart.SelectedDate = dateTime;
                 }
                 catch (Exception ex)
@@ -322,7 +322,7 @@ namespace Meter_Config.ViewModel
             List<CsvProfile> csvProfiles = new List<CsvProfile>();
             foreach (var record in records)
             {
-                var date = DateTime.Parse(record.First());
+                var date = DateTime.ParseExact(record.First(), "d/M/yy HH:mm:ss", null);
                 var eventsStrings = record.Last().Split(new[] { '●' }).Where(str => !str.Equals(string.Empty));
                 csvProfiles.Add(new CsvProfile()
                 {

@@ -80,7 +80,7 @@ namespace Meter_Config.ViewModel
 
         private void OpenDeviceManager()
         {
-            System.Diagnostics.Process.Start("devmgmt.msc");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("devmgmt.msc") { UseShellExecute = true });
         }
 
         public void ResetClicked()
