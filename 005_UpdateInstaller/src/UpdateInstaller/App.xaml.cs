@@ -19,7 +19,7 @@ namespace UpdateInstaller
         private void AppStarted(object sender, StartupEventArgs e)
         {
             savedParameters = null;
-            savedParameters = new StartParameters() { AppName = "Meter_Config", ZipLink = string.Empty };
+            savedParameters = new StartParameters() { AppName = "Meter_Config", ZipLink = e.Args.Length > 0 ? e.Args[0] : string.Empty };
 
             try
             {

@@ -56,7 +56,7 @@ namespace UpdateInstaller
             WebClient webClient = new WebClient();
 
             webClient.DownloadFileCompleted += DownloadConfigArchiveCompleted;
-            webClient.DownloadFileAsync( new Uri("https://files.example/index.php/s/SHARE_TOKEN/download"), "MConfig_Debug.zip");
+            webClient.DownloadFileAsync( new Uri(Parameters.ZipLink), "MConfig_Debug.zip");
         }
 
         public void UpdateFailed(string error = null)
