@@ -112,6 +112,7 @@ namespace MeterStandIn
                 if (association == null || (string)request["auth"] != "None" && (secret == null || !Octets(secret).SequenceEqual(Convert.FromHexString((string)request["password"]))))
                     throw new DlmsError(13, "authentication failure");
                 session.Association = association;
+                session.ReadOnly = (string)request["auth"] == "Low";
                 return V("None", null);
             }
             if (op == "rlrq" || op == "disc")
@@ -124,6 +125,8 @@ namespace MeterStandIn
             int ci = (int)request["ci"];
             var ln = (string)request["ln"];
             var obj = Find(session, ci, ln);
+            if (op != "get" && session.ReadOnly)
+                throw new DlmsError(3, "read-write denied");
             switch (op)
             {
                 case "get": return Get(obj, (int)request["attr"], request);
@@ -243,10 +246,10 @@ namespace MeterStandIn
                 case 18003:
                     var size = ((JObject)obj["image"]["blocks"]).Properties().Sum(p => ((string)p.Value).Length / 2);
                     a["6"] = V("Enum", size == (int)obj["image"]["size"] ? 3 : 4);
-                    return V("None", null);
+                    return (int)Val(a["6"]) == 3 ? V("None", null) : throw new DlmsError(250, "image verification failed");
                 case 18004:
                     a["6"] = V("Enum", (int)Val(a["6"]) == 3 ? 6 : 7);
-                    return V("None", null);
+                    return (int)Val(a["6"]) == 6 ? V("None", null) : throw new DlmsError(250, "image activation failed");
                 case 20001:
                     for (int i = 2; i <= 5; i++)
                         a[i.ToString()] = a[(i + 4).ToString()];
@@ -321,6 +324,7 @@ namespace MeterStandIn
         {
             public TcpClient Client;
             public JObject Association;
+            public bool ReadOnly;
         }
 
         private class DlmsError : Exception

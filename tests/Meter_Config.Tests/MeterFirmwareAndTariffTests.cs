@@ -15,7 +15,7 @@ namespace Meter_Config.Tests
         public MeterFirmwareAndTariffTests(MeterStandInFixture fixture) : base(fixture) { }
 
         [Fact]
-        public void FirmwareImage_IsTransferredVerifiedAndActivated()
+        public void FirmwareImage_IsTransferredVerifiedAndActivated_AMismatchedImageFails()
         {
             var progress = new List<double>();
             Meter.ImageTransferProgressChanged += progress.Add;
@@ -26,6 +26,9 @@ namespace Meter_Config.Tests
             Assert.Equal(ImageTransferStatus.ActivationSuccessful, Meter.CheckPuUpdateStatus(T).Value);
             Assert.Equal(ImageTransferStatus.NotInitiated, Meter.CheckMiUpdateStatus(T).Value);
             Assert.Equal(new[] { 128.0 * 100 / 300, 256.0 * 100 / 300, 100 }, progress);
+
+            Assert.Throws<ReplyException>(() => Meter.ResumeWriteFirmware(Enumerable.Range(0, 500).Select(i => (byte)i).ToArray(), T));
+            Assert.Equal(ImageTransferStatus.VerificationFailed, Meter.CheckPuUpdateStatus(T).Value);
         }
 
         [Fact]

@@ -15,16 +15,6 @@ namespace Meter_Config.Tests
     {
         public MeterPushAndDisplayTests(MeterStandInFixture fixture) : base(fixture) { }
 
-        /// <summary>
-        /// Счётчик СПОДЭС 3 неизвестного типа, выбранный пользователем как Нартис-И300 (так делает UserMeterTypeChoice)
-        /// </summary>
-        private static BaseMeter ConnectKF(MeterStandIn.MeterServer server)
-        {
-            var client = new ClientDLMS(new TCPInterface("127.0.0.1", server.Port), AccessType.ConfiguratorAccess, MeterStandInFixture.ConfiguratorPassword, 1, 5000, null);
-            Assert.IsType<UnknownMeter>(BaseMeter.TryToConnectAndGetMeter(client, T));
-            return BaseMeter.TryToConnectSelectedMeter(client, T, new KFThreePhase(client, 1u));
-        }
-
         [Fact]
         public void PushSetup_IsWrittenAndReadBack()
         {

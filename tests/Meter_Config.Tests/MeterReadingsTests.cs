@@ -1,4 +1,5 @@
 using System.Linq;
+using Meter_Config.ViewModel;
 using Xunit;
 
 namespace Meter_Config.Tests
@@ -20,6 +21,7 @@ namespace Meter_Config.Tests
             Assert.Contains("15.01.2024", values);
             Assert.Contains("0.5.7.15", values);
             Assert.Contains("T1", values);
+            Assert.Contains("05 07 h", values);
             Assert.Equal(12345678u, Meter.CurrentSerial);
         }
 
@@ -38,6 +40,7 @@ namespace Meter_Config.Tests
             Assert.Equal(120, state.InphaseAngles[1].Value, 6);
             Assert.Equal(0.104, state.Tan[0].Value, 6);
             Assert.Equal(36, state.MaxPower[3].Value, 6);
+            Assert.Equal(1.5, state.MiddlePower.Value, 6);
         }
 
         [Fact]
@@ -46,8 +49,8 @@ namespace Meter_Config.Tests
             var quality = Meter.GetNetworkQuality(T);
 
             Assert.True(quality.IsOk);
-            Assert.Equal(1.5, quality.Value.ZeroUnsimmetryCoef.Value, 6);
-            Assert.Equal(1.2, quality.Value.ReverseUnsimmetryCoef.Value, 6);
+            var model = new CurrentQualityModel(quality);
+            Assert.Equal(("1.500000", "1.200000"), (model.ZeroUnsimmetryCoef, model.ReverseUnsimmetryCoef));
             Assert.Equal(0.47, quality.Value.FlickerB.Value, 6);
             Assert.Equal(3600u, quality.Value.CurrentDuration);
             Assert.Equal(1800u, quality.Value.HighZoneDuration);
@@ -65,6 +68,27 @@ namespace Meter_Config.Tests
             Assert.Equal(8, report.Value.EnergyByTariffs.Count);
             Assert.Equal(411.523, report.Value.EnergyByTariffs[1].ActiveImport.DoubleValue, 6);
             Assert.Equal(new System.DateTime(2024, 5, 1, 12, 0, 0), report.Value.TimeStamp.Value.DateTime);
+        }
+
+        [Fact]
+        public void GetEnergyReport_OnTheHandChosenKFMeter_ReadsTheCurrentValuesProfile()
+        {
+            var server = MeterStandInFixture.Start("meter-kf.json");
+            try
+            {
+                var meter = ConnectKF(server);
+                var report = meter.GetEnergyReport(T);
+                meter.Client.CloseConnection();
+
+                Assert.True(report.IsOk);
+                Assert.Equal(1234.567, report.Value.SummaryEnergy.ActiveImport.DoubleValue, 6);
+                Assert.Equal(4.567, report.Value.SummaryEnergy.ReactiveExport.DoubleValue, 6);
+                Assert.Equal(411.523, report.Value.EnergyByTariffs[1].ActiveImport.DoubleValue, 6);
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
 
         [Fact]

@@ -131,11 +131,16 @@ namespace Meter_Config.Tests
         }
 
         [Fact]
-        public void Passwords_NewOnesOpenTheMeterAndOldOnesAreRefused()
+        public void Passwords_ReaderCannotChangeThem_NewOnesOpenTheMeterAndOldOnesAreRefused()
         {
             var server = MeterStandInFixture.Start("meter.json");
             try
             {
+                var reader = Connect(AccessType.ReaderAccess, MeterStandInFixture.ReaderPassword, server.Port);
+                Assert.False(reader.ChangeReaderPassword("00000000", T).IsOk);
+                Assert.False(reader.ChangeConfiguratorPassword("0000000000000000", MeterStandInFixture.ConfiguratorPassword, T).IsOk);
+                reader.Client.CloseConnection();
+
                 var meter = Connect(port: server.Port);
                 Assert.True(meter.ChangeReaderPassword("87654321", T).IsOk);
                 Assert.True(meter.ChangeConfiguratorPassword("8765432187654321", MeterStandInFixture.ConfiguratorPassword, T).IsOk);

@@ -57,6 +57,16 @@ namespace Meter_Config.Tests
             return BaseMeter.TryToConnectAndGetMeter(NewClient(access, password, port), T);
         }
 
+        /// <summary>
+        /// Счётчик СПОДЭС 3 неизвестного типа, выбранный пользователем как Нартис-И300 (так делает UserMeterTypeChoice)
+        /// </summary>
+        protected static BaseMeter ConnectKF(MeterStandIn.MeterServer server)
+        {
+            var client = new ClientDLMS(new TCPInterface("127.0.0.1", server.Port), AccessType.ConfiguratorAccess, MeterStandInFixture.ConfiguratorPassword, 1, 5000, null);
+            Assert.IsType<UnknownMeter>(BaseMeter.TryToConnectAndGetMeter(client, T));
+            return BaseMeter.TryToConnectSelectedMeter(client, T, new KFThreePhase(client, 1u));
+        }
+
         public void Dispose() => Meter.Client.CloseConnection();
     }
 }
