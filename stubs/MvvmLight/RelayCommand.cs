@@ -19,7 +19,7 @@ namespace GalaSoft.MvvmLight.Command
             remove => _command.CanExecuteChanged -= value;
         }
 
-        public bool CanExecute(object parameter) => _command.CanExecute(parameter);
+        public bool CanExecute(object parameter) => true;
 
         public void Execute(object parameter) => _command.Execute(parameter);
     }
@@ -39,7 +39,7 @@ namespace GalaSoft.MvvmLight.Command
             remove => _command.CanExecuteChanged -= value;
         }
 
-        public bool CanExecute(object parameter) => _command.CanExecute(parameter);
+        public bool CanExecute(object parameter) => true;
 
         public void Execute(object parameter) => _command.Execute(parameter);
     }

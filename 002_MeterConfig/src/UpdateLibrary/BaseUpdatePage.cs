@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
@@ -10,6 +12,13 @@ namespace UpdateLibrary
     {
         private UpdateStatus _status = UpdateStatus.NoUpdate;
         private UpdateInfo _info;
+
+        private static readonly Dictionary<UpdateStatus, string> StatusTitles = new Dictionary<UpdateStatus, string>
+        {
+            { UpdateStatus.AvailableUpdate, "Доступна новая версия" },
+            { UpdateStatus.NoUpdate, "Установлена последняя версия" },
+            { UpdateStatus.Error, "Ошибка проверки обновлений" }
+        };
 
         public BaseUpdatePage()
         {
@@ -32,8 +41,14 @@ namespace UpdateLibrary
         public UpdateStatus Status
         {
             get => _status;
-            set => Set(ref _status, value);
+            set
+            {
+                Set(ref _status, value);
+                RaisePropertyChanged(nameof(StatusTitle));
+            }
         }
+
+        public string StatusTitle => AppTranslator.GetTranslatedString(StatusTitles[Status]);
 
         public UpdateInfo Info
         {
@@ -44,5 +59,15 @@ namespace UpdateLibrary
         public RelayCommand CheckCommand { get; }
 
         public RelayCommand InstallCommand { get; }
+
+        public string CurrentVersionTitle => AppTranslator.GetTranslatedString("Текущая версия");
+
+        public string LastVersionTitle => AppTranslator.GetTranslatedString("Последняя версия");
+
+        public string DescriptionTitle => AppTranslator.GetTranslatedString("Описание");
+
+        public string CheckTitle => AppTranslator.GetTranslatedString("Проверить обновления");
+
+        public string InstallTitle => AppTranslator.GetTranslatedString("Установить");
     }
 }

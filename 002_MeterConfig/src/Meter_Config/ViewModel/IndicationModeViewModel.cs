@@ -330,6 +330,12 @@ namespace Meter_Config.ViewModel
         public string ModeColonTitle =>
             AppTranslator.GetTranslatedString("Режим:");
 
+        public string CycleTitle =>
+            AppTranslator.GetTranslatedString("Цикл");
+
+        public string ModeTitle =>
+            AppTranslator.GetTranslatedString("Режим");
+
         public string AddModeTitle =>
             AppTranslator.GetTranslatedString("Добавить режим");
 

@@ -24,6 +24,12 @@ namespace Meter_Config.ViewModel
 
         private SubMenuItem updatePage;
         public string NewVersionAvailiableTitle => (string)AppTranslator.AllTranslatedContent["Доступна новая версия"][AppTranslator.LanguageKey];
+        public string UpdateTitle => AppTranslator.GetTranslatedString("Обновить");
+        public string ServerModeWaitingTitle => AppTranslator.GetTranslatedString("Режим сервера: ожидание подключения ПУ");
+        public string StopServerModeTitle => AppTranslator.GetTranslatedString("Остановить");
+        public string LogTitle => AppTranslator.GetTranslatedString("Лог");
+        public string StopTitle => AppTranslator.GetTranslatedString("Стоп");
+        public string ResetTitle => AppTranslator.GetTranslatedString("Сброс");
         public RelayCommand UpdateCommand { get; set; }
         public RelayCommand ShowHelpCommand { get; set; }
 

@@ -53,7 +53,9 @@ namespace Meter_Config.ViewModel
 
         public string ResumePuTitle => AppTranslator.GetTranslatedString("Продолжить запись основного ПО");
 
-        public string CheckStatusTitle => AppTranslator.GetTranslatedString("Проверить статус обновления");
+        public string CheckMiStatusTitle => AppTranslator.GetTranslatedString("Проверить статус обновления МИ");
+
+        public string CheckPuStatusTitle => AppTranslator.GetTranslatedString("Проверить статус обновления ПУ");
 
         private void WriteFirmware(Func<byte[], bool> write)
         {

@@ -107,6 +107,14 @@ namespace Meter_Config.ViewModel
         public string RefreshCalendarTitle => AppTranslator.GetTranslatedString("Обновить календарь");
         public string ApplyScheduleImmediatelyAfterWritingTitle => AppTranslator.GetTranslatedString("Применить расписание сразу после записи");
         public string CalendarActivationDateTitle => AppTranslator.GetTranslatedString("Дата активирования календаря:");
+        public string DayProfilesTitle => AppTranslator.GetTranslatedString("Суточные профили:");
+        public string WeekProfilesTitle => AppTranslator.GetTranslatedString("Недельные профили:");
+        public string SeasonsTitle => AppTranslator.GetTranslatedString("Сезоны:");
+        public string SpecialDaysTitle => AppTranslator.GetTranslatedString("Особые дни:");
+        public string FullDayTitle => AppTranslator.GetTranslatedString("Весь день");
+        public string EveryYearTitle => AppTranslator.GetTranslatedString("Ежегодно");
+        public string AddTitle => AppTranslator.GetTranslatedString("Добавить");
+        public string DeleteTitle => AppTranslator.GetTranslatedString("Удалить");
 
         public RelayCommand OpenCommand { get; set; }
         public RelayCommand SaveCommand { get; set; }

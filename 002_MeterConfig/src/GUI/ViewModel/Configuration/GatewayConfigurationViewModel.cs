@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DLMSClient.Net.BaseTypes;
 using DLMSClient.Net.MeterVariants;
 using GalaSoft.MvvmLight.Command;
 using MainWindowLib;
@@ -26,6 +27,10 @@ namespace Meter_Config.ViewModel.Configuration
             get => _status;
             set => Set(() => Status, ref _status, value);
         }
+
+        public string GatewayModeTitle => AppTranslator.GetTranslatedString("Режим шлюза:");
+        public string TimeoutTitle => AppTranslator.GetTranslatedString("Таймаут, с:");
+        public string StatusTitle => AppTranslator.GetTranslatedString("Статус:");
 
         private List<string> _gatewayOptions;
         public List<string> GatewayOptions

@@ -257,6 +257,20 @@ namespace Meter_Config.ViewModel
 
         public string LimitsControlTitle => (string)AppTranslator.AllTranslatedContent["Управление ограничениями"][AppTranslator.LanguageKey];
 
+        public string LimiterTitle => AppTranslator.GetTranslatedString("Ограничитель");
+
+        public string ThresholdTitle => AppTranslator.GetTranslatedString("Порог");
+
+        public string ExceedingTimeTitle => AppTranslator.GetTranslatedString("Время превышения, с");
+
+        public string ReturnTimeTitle => AppTranslator.GetTranslatedString("Время возврата, с");
+
+        public string ElectronicSealsTitle => AppTranslator.GetTranslatedString("Электронные пломбы:");
+
+        public string ActivateTitle => AppTranslator.GetTranslatedString("Активировать");
+
+        public string DeactivateTitle => AppTranslator.GetTranslatedString("Деактивировать");
+
         public ObservableCollection<DisconnectTableModel> Items
         {
             get => _items;

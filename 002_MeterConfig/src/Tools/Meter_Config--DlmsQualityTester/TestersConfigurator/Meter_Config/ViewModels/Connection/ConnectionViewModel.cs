@@ -409,6 +409,8 @@ namespace Meter_Config.ViewModel
         public string DisconnectTitle => AppTranslator.AllTranslatedContent["Отключиться"][AppTranslator.LanguageKey] + ":";
         public string TestConnectionTitle => AppTranslator.AllTranslatedContent["Тестировать подключение"][AppTranslator.LanguageKey] + ":";
         public string ResetSettingsTitle => AppTranslator.AllTranslatedContent["Сброс параметров"][AppTranslator.LanguageKey] + ":";
+        public string UpdatePortsTitle => AppTranslator.GetTranslatedString("Обновить");
+        public string DeviceManagerTitle => AppTranslator.GetTranslatedString("Диспетчер устройств");
 
         public RelayCommand UpdatePortsCommand { get; }  
         public RelayCommand UpdateOptoPortsCommand { get; }

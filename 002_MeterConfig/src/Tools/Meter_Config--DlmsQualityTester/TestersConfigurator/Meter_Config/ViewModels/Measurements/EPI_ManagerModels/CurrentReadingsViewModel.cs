@@ -77,6 +77,26 @@ namespace Meter_Config.ViewModel
             get => AppTranslator.GetTranslatedString("A+");
         }
 
+        public string AminusTitle
+        {
+            get => AppTranslator.GetTranslatedString("A-");
+        }
+
+        public string AbsoluteATitle
+        {
+            get => AppTranslator.GetTranslatedString("|A|");
+        }
+
+        public string RplusTitle
+        {
+            get => AppTranslator.GetTranslatedString("R+");
+        }
+
+        public string RminusTitle
+        {
+            get => AppTranslator.GetTranslatedString("R-");
+        }
+
         public bool NeedApplyTransformation
         {
             get => _needApplyTransformation;
