@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using DLMSClient.Net.MeterVariants;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using Xunit;
@@ -11,19 +13,20 @@ namespace Meter_Config.Tests
         public MeterArchiveTests(MeterStandInFixture fixture) : base(fixture) { }
 
         [Theory]
-        [InlineData("Load", "2024-05-01 00:45", "2024-05-01 01:45", "2024-05-01 01:00", 0.151)]
-        [InlineData("Hour", "2024-05-01 01:30", "2024-05-01 03:00", "2024-05-01 02:00", 0.302)]
-        [InlineData("Day", "2024-04-30", "2024-05-01", "2024-04-30", 1210)]
-        [InlineData("Month", "2024-04-01", "2024-05-31", "2024-04-01", 1210)]
-        [InlineData("Year", "2023-06-01", "2024-12-31", "2024-01-01", 1210)]
-        public void ReadProfile_OverDateRange_ReturnsTheRowsInRange(string kind, string from, string to, string first, double firstValue)
+        [InlineData("Load", "2024-05-01 00:45", "2024-05-01 01:45", "2024-05-01 01:00", 0.151, 4)]
+        [InlineData("Hour", "2024-05-01 01:30", "2024-05-01 03:00", "2024-05-01 02:00", 0.302, 3)]
+        [InlineData("Day", "2024-04-30", "2024-05-01", "2024-04-30", 1210, 3)]
+        [InlineData("Month", "2024-04-01", "2024-05-31", "2024-04-01", 1210, 3)]
+        [InlineData("Year", "2023-06-01", "2024-12-31", "2024-01-01", 1210, 2)]
+        public void ReadProfile_OverDateRange_ReturnsTheRowsInRange_AndWithNoRangeAllRows(string kind, string from, string to, string first, double firstValue, int all)
         {
             DateTime start = DateTime.Parse(from), end = DateTime.Parse(to);
-            var archive = kind == "Load" ? Meter.ReadLoadProfile(start, end, T)
-                : kind == "Hour" ? Meter.ReadHourProfile(start, end, T)
-                : kind == "Day" ? Meter.ReadDayProfile(start, end, T)
-                : kind == "Month" ? Meter.ReadMonthProfile(start, end, T)
-                : Meter.ReadYearProfile(start, end, T);
+            Func<DateTime?, DateTime?, CancellationToken, Response<BaseArchive>> read = kind == "Load" ? Meter.ReadLoadProfile
+                : kind == "Hour" ? Meter.ReadHourProfile
+                : kind == "Day" ? Meter.ReadDayProfile
+                : kind == "Month" ? Meter.ReadMonthProfile
+                : Meter.ReadYearProfile;
+            var archive = read(start, end, T);
 
             Assert.True(archive.IsOk);
             var records = archive.Value.Units.First().Records;
@@ -31,16 +34,17 @@ namespace Meter_Config.Tests
             Assert.Equal(kind == "Year" ? 1 : 2, archive.Value.UnitCount);
             Assert.Equal(DateTime.Parse(first), records[0].Time);
             Assert.Equal(firstValue, records[0].Value.DoubleValue, 6);
+            Assert.Equal(all, read(null, null, T).Value.Units.First().Records.Count());
         }
 
         [Fact]
-        public void CapturePeriod_IsWrittenAndReadBack()
+        public void CapturePeriod_IsWrittenAndReadBackInMinutes()
         {
-            Assert.Equal(1800u, Meter.GetWritePeriod(T).Value);
+            Assert.Equal(30u, Meter.GetWritePeriod(T).Value);
 
-            Assert.True(Meter.SetWritePeriod(900, T).IsOk);
+            Assert.True(Meter.SetWritePeriod(15, T).IsOk);
 
-            Assert.Equal(900u, Meter.GetWritePeriod(T).Value);
+            Assert.Equal(15u, Meter.GetWritePeriod(T).Value);
         }
 
         [Fact]

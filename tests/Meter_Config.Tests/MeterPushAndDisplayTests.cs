@@ -7,6 +7,7 @@ using DLMSClient.Net.Notification;
 using Gurux.DLMS.Enums;
 using Gurux.DLMS.Objects;
 using Gurux.DLMS.Objects.Enums;
+using Meter_Config.Managers;
 using Xunit;
 
 namespace Meter_Config.Tests
@@ -18,7 +19,7 @@ namespace Meter_Config.Tests
         /// <summary>
         /// Счётчик СПОДЭС 3 неизвестного типа, выбранный пользователем как Нартис-И300 (так делает UserMeterTypeChoice)
         /// </summary>
-        private static BaseMeter ConnectKF(MeterStandIn.MeterServer server)
+        internal static BaseMeter ConnectKF(MeterStandIn.MeterServer server)
         {
             var client = new ClientDLMS(new TCPInterface("127.0.0.1", server.Port), AccessType.ConfiguratorAccess, MeterStandInFixture.ConfiguratorPassword, 1, 5000, null);
             Assert.IsType<UnknownMeter>(BaseMeter.TryToConnectAndGetMeter(client, T));
@@ -53,7 +54,7 @@ namespace Meter_Config.Tests
         }
 
         [Fact]
-        public void Spodes3PushSetupAndFilter_AreWrittenAndReadBack()
+        public void Spodes3PushSetupAndFilter_AreWrittenAndReadBack_AndAReadFilterIsKept()
         {
             var server = MeterStandInFixture.Start("meter-kf.json");
             try
@@ -64,6 +65,10 @@ namespace Meter_Config.Tests
                 Assert.Equal(("127.0.0.1:4059", "0.0.25.1.0.255", (sbyte)1, (ushort)30), (settings.DestionationAddress, settings.Port, settings.ClientSap, settings.RandomisationStartInterval));
                 Assert.Equal((10, 2, 600), (settings.RepetitionDelay.MinTime, settings.RepetitionDelay.ExpTime, settings.RepetitionDelay.MaxTime));
                 Assert.Equal(8, settings.CommunicationWindow.Single().Key.Value.Hour);
+                var page = new PushSetupSpodes3Model(meter.GetPushState(T).Value, meter.GetPushFilter(T).Value, settings, true);
+                Assert.Equal(2, page.Filter.CurrentStateModels.Count(model => model.IsActive));
+                Assert.True(meter.WritePushFilter(page.Filter.GetMode(), T).IsOk);
+                Assert.Equal((PushEventBitMap)0xFFFFFFFF, meter.GetPushFilter(T).Value);
 
                 settings.DestionationAddress = "10.0.0.9:5000";
                 settings.RepetitionDelay.MaxTime = 900;

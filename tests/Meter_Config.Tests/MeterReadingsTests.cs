@@ -21,6 +21,12 @@ namespace Meter_Config.Tests
             Assert.Contains("0.5.7.15", values);
             Assert.Contains("T1", values);
             Assert.Equal(12345678u, Meter.CurrentSerial);
+
+            var server = MeterStandInFixture.Start("meter-kf.json");
+            var chosen = MeterPushAndDisplayTests.ConnectKF(server);
+            Assert.Equal("12345", chosen.GetPassportData(T).GetSerial());
+            chosen.Client.CloseConnection();
+            server.Stop();
         }
 
         [Fact]

@@ -1,8 +1,11 @@
 using System;
 using System.Linq;
+using System.Threading;
 using DLMSClient.Net;
 using DLMSClient.Net.MeterVariants;
 using Gurux.DLMS.Objects.Enums;
+using MainWindowLib;
+using Meter_Config.Managers;
 using Xunit;
 
 namespace Meter_Config.Tests
@@ -79,6 +82,14 @@ namespace Meter_Config.Tests
 
             Assert.Equal((200u, 100u), (Meter.GetTransformationCoefficentAmperage(T).Value, Meter.GetTransformationCoefficentVoltage(T).Value));
             Assert.Equal("Щит 5, кв. 12", Meter.GetAccountingPointInfo(T, "windows-1251").Value);
+
+            var dropped = Connect();
+            dropped.Client.CloseConnection();
+            DlmsManager.Instance.CurrentMeter = dropped;
+            var written = new ManualResetEventSlim();
+            Assert.True(DlmsManager.Instance.WriteAccountingPoints("Щит 6", written.Set));
+            Assert.True(written.Wait(5000));
+            Assert.Equal("Ошибка при записи данных точек учета", StatusPanelHelper.Model.Status);
         }
 
         [Fact]
@@ -123,6 +134,7 @@ namespace Meter_Config.Tests
             zones.HighPowerZoneThereshold = 0.6;
             zones.Schedule.DayProfiles.RemoveAt(1);
             zones.Schedule.ActivateNow = true;
+            zones.Schedule.SpecialDays = null;
             Assert.True(Meter.WriteDayZonesConfiguration(zones, T).IsOk);
 
             var read = Meter.GetDayZonesConfiguration(T).Value;

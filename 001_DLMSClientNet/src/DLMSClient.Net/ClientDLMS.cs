@@ -238,7 +238,7 @@ namespace DLMSClient.Net
                 var profile = (GXDLMSProfileGeneric)Find(ObjectType.ProfileGeneric, profileObis);
                 var columns = (List<GXKeyValuePair<GXDLMSObject, GXDLMSCaptureObject>>)ReadCollumns(profile, token);
                 if (readLast)
-                    ReadLastRows(profile, 1, token);
+                    ReadProfile(profile, token);
                 else
                     UpdateValue(profile, 2, Request(ReadRowsByRange(profile, start.Value, end.Value), token).Value);
                 var scaler = ReadScalers(scalerProfileObis, token);

@@ -11,6 +11,7 @@ using Gurux.DLMS.Enums;
 using Gurux.DLMS.Internal;
 using Gurux.DLMS.Objects;
 using Gurux.DLMS.Objects.Enums;
+using Newtonsoft.Json;
 
 namespace DLMSClient.Net.MeterVariants
 {
@@ -140,7 +141,18 @@ namespace DLMSClient.Net.MeterVariants
                 return new StemMeter(client, meterType);
             if (GarlaniaSinglePhase.CheckType(meterType))
                 return new GarlaniaSinglePhase(client, meterType);
+            if (IsInTable(Properties.Resources.N500MeterType, meterType))
+                return new N500Meter(client, meterType);
+            if (IsInTable(Properties.Resources.WSThreePhaseMeterType, meterType))
+                return new WSThreePhase(client, meterType);
+            if (IsInTable(Properties.Resources.MELMEVANSinglePhaseMeterType, meterType))
+                return new MELMEVANSinglePhase(client, meterType);
             return new UnknownMeter(client, meterType);
+        }
+
+        private static bool IsInTable(byte[] table, uint meterType)
+        {
+            return JsonConvert.DeserializeObject<Dictionary<string, string>>(Encoding.UTF8.GetString(table)).ContainsKey(meterType.ToString());
         }
 
         /// <summary>
@@ -734,13 +746,13 @@ namespace DLMSClient.Net.MeterVariants
         public Response<uint> GetWritePeriod(CancellationToken token)
         {
             var profile = (GXDLMSProfileGeneric)Client.Objects.FindByLN(ObjectType.ProfileGeneric, "1.0.99.1.0.255");
-            return new Response<uint>(Client.ReadDlmsObject(profile, 4, token)) { Value = profile.CapturePeriod };
+            return new Response<uint>(Client.ReadDlmsObject(profile, 4, token)) { Value = profile.CapturePeriod / 60 };
         }
 
         public Response SetWritePeriod(uint period, CancellationToken token)
         {
             var profile = (GXDLMSProfileGeneric)Client.Objects.FindByLN(ObjectType.ProfileGeneric, "1.0.99.1.0.255");
-            profile.CapturePeriod = period;
+            profile.CapturePeriod = period * 60;
             return Client.WriteObject(profile, 4, token);
         }
 
@@ -1177,9 +1189,12 @@ namespace DLMSClient.Net.MeterVariants
             result.AddErrorOfComponent(Client.WriteObject(calendar, 8, token));
             result.AddErrorOfComponent(Client.WriteObject(calendar, 9, token));
 
-            var specialDays = (GXDLMSSpecialDaysTable)Client.Objects.FindByLN(ObjectType.SpecialDaysTable, specialDaysObis);
-            specialDays.Entries = schedule.SpecialDays.ToArray();
-            result.AddErrorOfComponent(Client.WriteObject(specialDays, 2, token));
+            if (schedule.SpecialDays != null)
+            {
+                var specialDays = (GXDLMSSpecialDaysTable)Client.Objects.FindByLN(ObjectType.SpecialDaysTable, specialDaysObis);
+                specialDays.Entries = schedule.SpecialDays.ToArray();
+                result.AddErrorOfComponent(Client.WriteObject(specialDays, 2, token));
+            }
 
             if (schedule.ActivateNow)
             {

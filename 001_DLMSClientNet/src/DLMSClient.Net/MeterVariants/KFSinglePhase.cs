@@ -1,3 +1,4 @@
+using System.Text;
 using System.Threading;
 using DLMSClient.Net.DlmsEventsProfiles;
 
@@ -19,6 +20,13 @@ namespace DLMSClient.Net.MeterVariants
         public override ProfileReadResponse ReadEventsProfiles(EventProfileType[] profiles, CancellationToken token)
         {
             return ReadEventsProfiles(profiles, EventProfileRequirements.GetRequirementsForGarlaniaSinglePhase, BaseJournalProfile.ConvertProfilesForKF, token);
+        }
+
+        public override Response<uint> GetSerial(CancellationToken token)
+        {
+            var result = Client.ReadData<byte[]>(_serialObis, token);
+            uint.TryParse(result.IsOk ? Encoding.ASCII.GetString(result.Value) : null, out var serial);
+            return new Response<uint>(result) { Value = serial };
         }
     }
 }

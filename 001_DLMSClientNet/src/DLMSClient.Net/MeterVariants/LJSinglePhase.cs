@@ -8,6 +8,7 @@ namespace DLMSClient.Net.MeterVariants
     {
         public LJSinglePhase(ClientDLMS dlmsClient, uint meterType) : base(dlmsClient, meterType)
         {
+            IsCountOfAutomaticSwitchOnSupported = true;
         }
 
         public override ProfileReadResponse ReadEventsProfiles(EventProfileType[] profiles, CancellationToken token)

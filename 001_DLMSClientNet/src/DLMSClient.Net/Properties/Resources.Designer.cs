@@ -48,5 +48,35 @@ namespace DLMSClient.Net.Properties {
                 return ((byte[])(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] N500MeterType {
+            get {
+                object obj = ResourceManager.GetObject("N500MeterType", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] WSThreePhaseMeterType {
+            get {
+                object obj = ResourceManager.GetObject("WSThreePhaseMeterType", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] MELMEVANSinglePhaseMeterType {
+            get {
+                object obj = ResourceManager.GetObject("MELMEVANSinglePhaseMeterType", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
     }
 }

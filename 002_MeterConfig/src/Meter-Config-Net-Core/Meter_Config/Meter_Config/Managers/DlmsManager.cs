@@ -2442,8 +2442,10 @@ namespace Meter_Config.Managers
                 StatusPanelHelper.UpdateStatus(AppTranslator.GetTranslatedString("Запись данных точек учета ..."));
                 try
                 {
-                    CurrentMeter.WriteAccountingPointInfo(str, GetCancellationToken(), "windows-1251");
-                    StatusPanelHelper.UpdateStatus(AppTranslator.GetTranslatedString("Запись данных точек учета завершена"));
+                    if (CurrentMeter.WriteAccountingPointInfo(str, GetCancellationToken(), "windows-1251").IsOk)
+                        StatusPanelHelper.UpdateStatus(AppTranslator.GetTranslatedString("Запись данных точек учета завершена"));
+                    else
+                        StatusPanelHelper.UpdateStatus(AppTranslator.GetTranslatedString("Ошибка при записи данных точек учета"));
 
                 }
                 catch (Exception ex)
