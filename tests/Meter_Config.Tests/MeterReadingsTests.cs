@@ -23,6 +23,12 @@ namespace Meter_Config.Tests
             Assert.Contains("T1", values);
             Assert.Contains("05 07 h", values);
             Assert.Equal(12345678u, Meter.CurrentSerial);
+
+            var server = MeterStandInFixture.Start("meter-kf.json");
+            var chosen = ConnectKF(server);
+            Assert.Equal("12345", chosen.GetPassportData(T).GetSerial());
+            chosen.Client.CloseConnection();
+            server.Stop();
         }
 
         [Fact]
