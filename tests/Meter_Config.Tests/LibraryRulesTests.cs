@@ -143,6 +143,7 @@ namespace Meter_Config.Tests
                 Dictionary<string, string> titles = passport.GetDictionary();
                 Assert.Equal(18, titles.Count);
                 Assert.Contains(AppTranslator.AllTranslatedContent["Серийный номер"]["en"].ToString(), titles.Keys);
+                Assert.Equal("Отказ в доступе", AppTranslator.GetTranslatedString("Отказ в доступе"));
                 foreach (var meterType in new uint[] { 768, 257 })
                 {
                     dynamic meter = getInstance.Invoke(null, new object[] { null, meterType });

@@ -25,7 +25,7 @@ namespace DLMSClient.Net.BaseTypes
 
         public static string GetTranslatedString(string originalText)
         {
-            return (string)AllTranslatedContent[originalText][LanguageKey];
+            return (string)AllTranslatedContent?[originalText]?[LanguageKey] ?? originalText;
         }
     }
 }
