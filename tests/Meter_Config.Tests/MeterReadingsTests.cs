@@ -85,6 +85,7 @@ namespace Meter_Config.Tests
                 var meter = ConnectKF(server);
                 var report = meter.GetEnergyReport(T);
                 meter.Client.CloseConnection();
+                Assert.False(meter.GetEnergyReport(T).IsOk);
 
                 Assert.True(report.IsOk);
                 Assert.Equal(1234.567, report.Value.SummaryEnergy.ActiveImport.DoubleValue, 6);

@@ -124,6 +124,9 @@ namespace DLMSClient.Net.MeterVariants
                 energyReport.VoltageTransformationCoeff = voltageTransformation.Value;
             }
 
+            if (!profile.IsOk)
+                return new Response<EnergyReport>(profile);
+
             var data = profile.Value;
 
             FractionalNumber importEnergy = data.GetFractionalValueForProfile("1.0.1.8.0.255", -3, 6);
