@@ -93,6 +93,8 @@ namespace DLMSClient.Net.MeterVariants
             EnergyReport report = new EnergyReport();
             Response<DlmsProfile> response = Client.ReadProfile("1.0.94.7.0.255", "1.0.94.7.3.255", token);
             Response<EnergyReport> res = new Response<EnergyReport>();
+            if (!response.IsOk)
+                return new Response<EnergyReport>(response);
             if (Client.IsObjectWithObisExsists(_amperageTransformObis))
             {
                 Response<uint> amperageTransform = GetTransformationCoefficentAmperage(token);
@@ -379,7 +381,10 @@ namespace DLMSClient.Net.MeterVariants
         public object GetProductionDate(CancellationToken token)
         {
             Response<string> rawDate = Client.ReadData<string>(_productionDateObis, token);
-            return new Response<DateTime> { IsOk = true, Errors = null, Value = new DateTime(Int32.Parse(rawDate.Value), 1, 1) };
+            int year;
+            if (!rawDate.IsOk || !Int32.TryParse(rawDate.Value, out year))
+                return new Response<DateTime> { IsOk = false, Errors = rawDate.Errors };
+            return new Response<DateTime> { IsOk = true, Errors = null, Value = new DateTime(year, 1, 1) };
         }
 
         public override Response<string> GetMeterType(CancellationToken token)
