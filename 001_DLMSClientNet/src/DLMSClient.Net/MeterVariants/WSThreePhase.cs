@@ -85,24 +85,24 @@ namespace DLMSClient.Net.MeterVariants
             resultModel.Amperage = profile.GetValues(_currentValuesProfileAmperage, 0);
             resultModel.Voltage = profile.GetValues(_currentValuesProfileVoltage, 0);
             resultModel.ActivePower = profile.GetValues(_currentValuesProfileActivePower, -3);
-            resultModel.ActivePower[0] = Client.ReadRegister<int>("1.0.21.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.ActivePower[1] = Client.ReadRegister<int>("1.0.41.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.ActivePower[2] = Client.ReadRegister<int>("1.0.61.7.0.255", token).Value * Math.Pow(10, -3);
+            { var r = Client.ReadRegister<int>("1.0.21.7.0.255", token); if (r.IsOk) resultModel.ActivePower[0] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.41.7.0.255", token); if (r.IsOk) resultModel.ActivePower[1] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.61.7.0.255", token); if (r.IsOk) resultModel.ActivePower[2] = r.Value * Math.Pow(10, -3); }
 
             resultModel.ReactivePower = profile.GetValues(_currentValuesProfileReactivePower, -3);
-            resultModel.ReactivePower[0] = Client.ReadRegister<int>("1.0.23.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.ReactivePower[1] = Client.ReadRegister<int>("1.0.43.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.ReactivePower[2] = Client.ReadRegister<int>("1.0.63.7.0.255", token).Value * Math.Pow(10, -3);
+            { var r = Client.ReadRegister<int>("1.0.23.7.0.255", token); if (r.IsOk) resultModel.ReactivePower[0] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.43.7.0.255", token); if (r.IsOk) resultModel.ReactivePower[1] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.63.7.0.255", token); if (r.IsOk) resultModel.ReactivePower[2] = r.Value * Math.Pow(10, -3); }
 
             resultModel.FullPower = profile.GetValues(_currentValuesProfileFullPower, -3);
-            resultModel.FullPower[0] = Client.ReadRegister<int>("1.0.29.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.FullPower[1] = Client.ReadRegister<int>("1.0.49.7.0.255", token).Value * Math.Pow(10, -3);
-            resultModel.FullPower[2] = Client.ReadRegister<int>("1.0.69.7.0.255", token).Value * Math.Pow(10, -3);
+            { var r = Client.ReadRegister<int>("1.0.29.7.0.255", token); if (r.IsOk) resultModel.FullPower[0] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.49.7.0.255", token); if (r.IsOk) resultModel.FullPower[1] = r.Value * Math.Pow(10, -3); }
+            { var r = Client.ReadRegister<int>("1.0.69.7.0.255", token); if (r.IsOk) resultModel.FullPower[2] = r.Value * Math.Pow(10, -3); }
 
             resultModel.PowerCoefficient = profile.GetValues(_currentValuesProfilePowerCoefficient, 0);
-            resultModel.PowerCoefficient[0] = Client.ReadRegister<double>("1.0.33.7.0.255", token).Value;
-            resultModel.PowerCoefficient[1] = Client.ReadRegister<double>("1.0.53.7.0.255", token).Value;
-            resultModel.PowerCoefficient[2] = Client.ReadRegister<double>("1.0.73.7.0.255", token).Value;
+            { var r = Client.ReadRegister<double>("1.0.33.7.0.255", token); if (r.IsOk) resultModel.PowerCoefficient[0] = r.Value; }
+            { var r = Client.ReadRegister<double>("1.0.53.7.0.255", token); if (r.IsOk) resultModel.PowerCoefficient[1] = r.Value; }
+            { var r = Client.ReadRegister<double>("1.0.73.7.0.255", token); if (r.IsOk) resultModel.PowerCoefficient[2] = r.Value; }
 
             resultModel.InphaseVoltage = profile.GetValues(_currentValuesProfileInphaseVoltage, 0);
             resultModel.InphaseVoltage = null;
@@ -255,13 +255,15 @@ namespace DLMSClient.Net.MeterVariants
                 if (Client.IsObjectWithObisExsists(_transformationCoefficentVoltage))
                     result.AddObject(PassportDataField.TransformatonCoeficentVoltage, GetTransformationCoefficentVoltage(token));
 
+                string crcValue = null;
                 if (Client.IsObjectWithObisExsists(_crc))
                 {
                     dynamic val = GetCRC(token);
                     result.AddObject(PassportDataField.CRC, val);
+                    crcValue = val?.Value?.ToString();
                 }
 
-                result.AddObject(PassportDataField.FirmwareName, GetFirmwareName());
+                result.AddObject(PassportDataField.FirmwareName, GetFirmwareName(crcValue));
                 
                 if (Client.IsObjectWithObisExsists(_crc_insignificant))
                 {
@@ -346,6 +348,8 @@ namespace DLMSClient.Net.MeterVariants
             var report = new EnergyReport();
 
             var profileResp = Client.ReadProfile("1.0.94.7.0.255", "1.0.94.7.3.255", token);
+            if (!profileResp.IsOk)
+                return new Response<EnergyReport>(profileResp);
 
             var result = new Response<EnergyReport>();
 
