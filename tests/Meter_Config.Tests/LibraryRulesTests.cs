@@ -26,7 +26,7 @@ namespace Meter_Config.Tests
         public void SoftwareVersion_HexPuFormSurvivesTheFileAndOlderStemMiTurnsOffNewerFeatures()
         {
             var version = new SoftwareVersion("9C 40 45 07 04 03 EE 00");
-            Assert.Equal(("40 9C h 4 5 7", new Version(4, 5, 7), new Version(4, 3, 238, 0)), (version.PuVersionString, version.PuVersion, version.MiVersion));
+            Assert.Equal(("9C 40 h 4 5 7", new Version(4, 5, 7), new Version(4, 3, 238, 0)), (version.PuVersionString, version.PuVersion, version.MiVersion));
             Assert.Equal(version.PuVersion, new SoftwareVersion(version.MiVersion.ToString(), version.PuVersionString).PuVersion);
 
             var meter = BaseMeter.GetInstance(null, 768);

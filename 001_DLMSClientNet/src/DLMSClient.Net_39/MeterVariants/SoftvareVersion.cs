@@ -24,7 +24,7 @@ namespace DLMSClient.Net.MeterVariants
             }
             if (bytes[0] == 0x9C && bytes[1] == 0x40 || bytes[0] == 0xC3 && bytes[1]==0xB4 || (bytes[0] == 0xc4 && bytes[1] == 0x18))
             {
-                ushort version = BitConverter.ToUInt16(bytes, 0);
+                ushort version = (ushort)(bytes[0] << 8 | bytes[1]);
                 PuVersionString = $"{DataHelper.IntToHex(version)} {bytes[2] >> 4} {bytes[2] & 0x0F} {bytes[3]}";
                 PuVersion = Version.Parse($"{bytes[2]>>4}.{bytes[2]&0x0F}.{bytes[3]}");
             }
@@ -50,7 +50,7 @@ namespace DLMSClient.Net.MeterVariants
             }
             if (bytes[0] == 0x9C && bytes[1] == 0x40 || bytes[0] == 0xC3 && bytes[1] == 0xB4 || (bytes[0] == 0xc4 && bytes[1] == 0x18))
             {
-                ushort version = BitConverter.ToUInt16(bytes, 0);
+                ushort version = (ushort)(bytes[0] << 8 | bytes[1]);
                 PuVersionString = $"{DataHelper.IntToHex(version)} {bytes[2] >> 4} {bytes[2] & 0x0F} {bytes[3]}";
                 PuVersion = Version.Parse($"{bytes[2] >> 4}.{bytes[2] & 0x0F}.{bytes[3]}");
             }
