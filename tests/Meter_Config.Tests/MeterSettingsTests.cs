@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using DLMSClient.Net;
@@ -53,6 +54,16 @@ namespace Meter_Config.Tests
 
             Assert.True(Meter.ConnectLoad(T).IsOk);
             Assert.True(Meter.GetControlModel(T).Value.OutputState);
+
+            var olderTable = Path.Combine(Path.GetTempPath(), "meter-older-stem.json");
+            File.WriteAllText(olderTable, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "meter.json")).Replace("0005070F05070F00", "9C4045070403EE00"));
+            var olderServer = MeterStandInFixture.Start(olderTable);
+            var olderStem = Connect(port: olderServer.Port);
+            var olderLimiters = olderStem.GetAllLimiters(T).Value;
+            olderLimiters[2].IsActive = false;
+            olderStem.WriteLimiters(olderLimiters, T);
+            Assert.False(olderStem.GetAllLimiters(T).Value[2].IsActive);
+            olderServer.Stop();
         }
 
         [Fact]

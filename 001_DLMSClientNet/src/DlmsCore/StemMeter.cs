@@ -534,7 +534,7 @@ namespace DLMSClient.Net.MeterVariants
 
                 if (dlmslimiter.CanUserChangeValue)
                 {
-                    if (minOverThresholdDuration == UInt32.MaxValue)
+                    if (minOverThresholdDuration == UInt32.MaxValue || threshold == UInt32.MaxValue || threshold == -1)
                     {
                         dlmslimiter.IsActive = false;
 						dlmslimiter.Scaler = scaler;
