@@ -316,9 +316,9 @@ namespace DLMSClient.Net.MeterVariants
                     if (platform.Contains("MELMEVAN"))
                     {
                         result.AddObject(PassportDataModel.PassportDataField.Transformator_current,
-                            new Response<string>{ Value = ((this as LJSinglePhase).GetTransformationCoefficentAmperage(token)).Value.ToString() });
+                            new Response<string>{ Value = (GetTransformationCoefficentAmperage(token)).Value.ToString() });
                         result.AddObject(PassportDataModel.PassportDataField.Transformator_voltage,
-                            new Response<string>{ Value = ((this as LJSinglePhase).GetTransformationCoefficentVoltage(token)).Value.ToString() });
+                            new Response<string>{ Value = (GetTransformationCoefficentVoltage(token)).Value.ToString() });
                         IsMaxChipOnBoard = true;
                     }
                     _producer = "0.0.96.1.3.255";
@@ -392,6 +392,7 @@ namespace DLMSClient.Net.MeterVariants
                     var currentTariffResponse = GetCurrentTariff(token);
                     result.AddObject(PassportDataModel.PassportDataField.CurrentTariff, currentTariffResponse);
                 }
+                dynamic crcObject = null;
                 if (IsMaxChipOnBoard)
                 {
                     var crcMax = new Response<string>();
@@ -412,8 +413,6 @@ namespace DLMSClient.Net.MeterVariants
                 }
                 else if (Client.IsObjectWithObisExsists(_crc))
                 {
-                    dynamic crcObject;
-
                     if (this is KFThreePhase)
                         crcObject = (this as KFThreePhase).GetCRC(token);
                     else if (this is KFSinglePhase)
@@ -423,7 +422,7 @@ namespace DLMSClient.Net.MeterVariants
                     result.AddObject(PassportDataModel.PassportDataField.CRC, crcObject);
                 }
 
-                result.AddObject(PassportDataModel.PassportDataField.FirmwareName, GetFirmwareName(null));
+                result.AddObject(PassportDataModel.PassportDataField.FirmwareName, GetFirmwareName((crcObject as Response<string>)?.Value));
 
                 if (Client.IsObjectWithObisExsists(_software_insignificant))
                 {
