@@ -29,6 +29,10 @@ namespace Meter_Config.Tests
 
             var read = Meter.ReadTheresholds(T).Value;
             Assert.Equal((198.5, 0.4), (read.LowVoltageThreshold, read.TgThreshold));
+
+            DlmsManager.Instance.CurrentMeter = Connect(AccessType.ReaderAccess, MeterStandInFixture.ReaderPassword);
+            Assert.True(DlmsManager.Instance.WriteThereshold(read));
+            Assert.True(SpinWait.SpinUntil(() => StatusPanelHelper.Model.Status == "Ошибка при записи порогов", 5000));
         }
 
         [Fact]

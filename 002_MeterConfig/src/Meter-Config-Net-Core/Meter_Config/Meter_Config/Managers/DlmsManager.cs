@@ -880,6 +880,7 @@ namespace Meter_Config.Managers
                         res = (CurrentMeter as KFThreePhase).GetTamperMode(token);
                         result = res.IsOk;
                     }
+                    else
                     if (CurrentMeter is KFSinglePhase)
                     {
                         res = (CurrentMeter as KFSinglePhase).GetTamperMode(token);
@@ -1846,10 +1847,12 @@ namespace Meter_Config.Managers
                     if (CurrentMeter is KFSinglePhase)
                     {
                         var response = (CurrentMeter as KFSinglePhase).WriteTheresholds(value, cancelToken);
+                        result = response.IsOk;
                     }
                     else
                     {
                         var response = CurrentMeter.WriteTheresholds(value, cancelToken);
+                        result = response.IsOk;
                     }
 
                     if (result)
