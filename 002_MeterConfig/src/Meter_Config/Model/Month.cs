@@ -44,6 +44,10 @@ namespace Meter_Config
                 if (day.Date < activationDate||seasonsModels.Count==0)
                 {
                     day.CurrentTemplate = null;
+                    if (startIndexSpecialDay < specialDaysModels.Count() && ((GXDateTime)CorrectDate(specialDaysModels[startIndexSpecialDay].DatePicker.GetGuruxDate(), day.Date.Year, day.Date.Month, day.Date.Day)).Value.Equals(new DateTimeOffset(day.Date.Date)))
+                    {
+                        startIndexSpecialDay++;
+                    }
                     continue;
                 }
                 bool isOldSeason = startIndex != 0 ;
