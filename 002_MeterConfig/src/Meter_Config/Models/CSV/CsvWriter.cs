@@ -20,12 +20,8 @@ namespace Meter_Config.Models.CSV
             {
                 sb.Append($"{obj}\r\n");
             }
-            try
-            {
-                File.WriteAllText(
+            File.WriteAllText(
              FilePath, sb.ToString(), Encoding.UTF8);
-            }
-            catch { }
         }
         internal void CreateCSV(List<List<string>> data, string delimiter = ";")
         {
@@ -36,12 +32,8 @@ namespace Meter_Config.Models.CSV
                 string line = string.Join(delimiter, data[i]).Replace(Environment.NewLine, "");
                 sb.AppendLine(line);
             }
-            try
-            {
-                File.WriteAllText(
-                 FilePath, sb.ToString(), Encoding.UTF8);
-            }
-            catch { }
+            File.WriteAllText(
+             FilePath, sb.ToString(), Encoding.UTF8);
         }
     }
 }

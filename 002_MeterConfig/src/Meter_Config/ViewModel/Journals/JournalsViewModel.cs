@@ -257,10 +257,18 @@ namespace Meter_Config.ViewModel
             var filename = dlg.FileName;
             JournalsSettings.Default.FilePath = new FileInfo(filename).Directory?.FullName;
             JournalsSettings.Default.Save();
-            if (_isXls)
-                WriteTableToXLS(filename);
-            else
-                WriteTableToCSV(filename);
+            try
+            {
+                if (_isXls)
+                    WriteTableToXLS(filename);
+                else
+                    WriteTableToCSV(filename);
+            }
+            catch (Exception ex)
+            {
+                StatusPanelHelper.UpdateStatus("Не удалось сохранить файл");
+                Console.WriteLine(ex);
+            }
 
         }
 

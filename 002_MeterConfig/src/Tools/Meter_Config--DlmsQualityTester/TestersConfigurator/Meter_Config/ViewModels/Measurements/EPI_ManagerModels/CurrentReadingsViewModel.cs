@@ -1,5 +1,6 @@
 using DLMSClient.Net.BaseTypes;
 using GalaSoft.MvvmLight.Command;
+using MainWindowLib;
 using Meter_Config.Managers;
 using Meter_Config.Models;
 using Meter_Config.Models.CSV;
@@ -121,8 +122,16 @@ namespace Meter_Config.ViewModel
             Settings.Default["CurrentReadingsSavePath"] = new System.IO.FileInfo(fullFileName).Directory?.FullName;
             Settings.Default.Save();
 
-            var writter = new CsvWritter(fullFileName);
-            writter.CreateCSV(Model.ViewModel.Select(m => m.CsvString()).ToList(), Model.CsvHeader);
+            try
+            {
+                var writter = new CsvWritter(fullFileName);
+                writter.CreateCSV(Model.ViewModel.Select(m => m.CsvString()).ToList(), Model.CsvHeader);
+            }
+            catch (Exception ex)
+            {
+                StatusPanelHelper.UpdateStatus("Не удалось сохранить файл");
+                Console.WriteLine(ex);
+            }
         }
         #endregion
 
