@@ -16,6 +16,7 @@ namespace Meter_Config.Models
             {
                 B = secondPoint.X;
                 K = 0;
+                _isVertical = true;
             }
             else
             {
@@ -23,6 +24,7 @@ namespace Meter_Config.Models
                 B = firstPoint.Y - K * firstPoint.X;
             }
         }
+        private bool _isVertical;
         public double K { get; set; }
         public double B { get; set; }
         public double GetY(double x)
@@ -31,11 +33,17 @@ namespace Meter_Config.Models
         }
         public Point FindCrossPoint(LineFunction func)
         {
+            if (_isVertical)
+                return new Point(B, func.GetY(B));
+            if (func._isVertical)
+                return new Point(func.B, GetY(func.B));
             double XCoord = (func.B - this.B) / (this.K - func.K);
             return new Point(XCoord, K * XCoord + B);
         }
         public LineFunction FindPerperndecularFromPoint(Point endPoint)
         {
+            if (_isVertical)
+                return new LineFunction(0, endPoint.Y);
             Point A = new Point(0, GetY(0));
             Point B = new Point(1, GetY(1));
             double u = ((B.Y - A.Y) * (endPoint.X - A.X) - (B.X - A.X) * (endPoint.Y - A.Y)) / (Math.Pow(B.Y - A.Y, 2) + Math.Pow(B.X - A.X, 2));
@@ -46,6 +54,15 @@ namespace Meter_Config.Models
 
         public Point FromLineWidthLenght(Point point, double length, Vector v)
         {
+            if (_isVertical)
+            {
+                v.Normalize();
+                Point upPoint = new Point(B, point.Y + length);
+                Point downPoint = new Point(B, point.Y - length);
+                if (CalculateDiffernce(v, new Vector(0, 1)) < CalculateDiffernce(v, new Vector(0, -1)))
+                    return upPoint;
+                return downPoint;
+            }
             double a = Math.Pow(K, 2) + 1;
             double b = point.X - B * K + K * point.Y;
             double c = Math.Pow(length, 2) * Math.Pow(K, 2) + Math.Pow(length, 2) - Math.Pow(B, 2) - 2 * B * K * point.X + 2 * B * point.Y - Math.Pow(K, 2) * Math.Pow(point.X, 2) + 2 * K * point.X * point.Y - (point.Y * point.Y);
