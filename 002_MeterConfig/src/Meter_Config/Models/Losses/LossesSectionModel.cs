@@ -40,6 +40,9 @@ namespace Meter_Config.Models.Losses
                 case LossesMode.Pu:
                     Image = new BitmapImage(new Uri($"{ImageTempl}ModePU.png"));
                     break;
+                default:
+                    Image = null;
+                    break;
             }
         }
 
