@@ -150,6 +150,8 @@ namespace Meter_Config.ViewModel.Configuration
                         BaseMeterThresholdsVisibility |= Visibility.Collapsed;
                     else
                         CommitPermissionActiveExportVisibility = Visibility.Visible;
+                    if (val?.Value == null)
+                        return;
                     CommitPermissionActiveExport = val.Value.CommitPermissionActiveExport;
                     TgThreshold = val.Value.TgThreshold;
                     MaxAmperageThreshold = val.Value.MaxAmperageThreshold;
