@@ -135,7 +135,7 @@ namespace Meter_Config.ViewModel
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                throw;
+                StatusPanelHelper.UpdateStatus("Не удалось сохранить файл");
             }
         }
 
@@ -152,7 +152,7 @@ namespace Meter_Config.ViewModel
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                throw;
+                StatusPanelHelper.UpdateStatus("Не удалось сохранить файл");
             }
         }
 
