@@ -504,7 +504,7 @@ namespace Meter_Config.ViewModel
         {
             try
             {
-                DataGridModel = GetGrid(_rawData);
+                DataGridModel = GetGrid(_rawData ?? new BaseJournalProfile[0]);
 
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
