@@ -39,6 +39,7 @@ namespace Meter_Config.ViewModel
         private NetworkVectorGraphModel _networkVectorVm = new NetworkVectorGraphModel();
 
         private bool _cycleFlag;
+        private int _pollGeneration;
 
         public PowerGraphModel fullPowerGraphModel;
         private PowerGraphModel _phaseAPowerGraphModel;
@@ -318,6 +319,7 @@ namespace Meter_Config.ViewModel
 
         private void UpdateValues()
         {
+            var generation = Interlocked.Increment(ref _pollGeneration);
             DlmsManager.Instance.ReadNetworkSettings(value =>
             {
                 _lastNetworkStateModel = value;
@@ -351,6 +353,7 @@ namespace Meter_Config.ViewModel
                     try
                     {
                         Thread.Sleep(700);
+                        if (generation != Volatile.Read(ref _pollGeneration)) return;
                         if (CycleFlag && value.IsOk) UpdateValues();
                         else CycleFlag = false;
                     }
