@@ -130,7 +130,7 @@ namespace Meter_Config.ViewModel
             get { return _mode; }
             set
             {
-                Set("Mode", ref _mode, value);
+                Set(nameof(ModeString), ref _mode, value);
                 UpdateVisibility();
             }
         }
