@@ -56,7 +56,7 @@ namespace Meter_Config.Managers
             string[] devided = rawIp.Split(':');
 
 
-            string port = devided[1];
+            string port = devided.Length > 1 ? devided[1] : null;
             string ip = devided[0];
             string newIp = "";
 
@@ -72,7 +72,7 @@ namespace Meter_Config.Managers
                 if (i != adressPartes.Length - 1)
                     newIp += ".";
             }
-            newIp = newIp + ":" + port;
+            newIp = port == null ? newIp : newIp + ":" + port;
             return newIp;
         }
 
@@ -110,7 +110,7 @@ namespace Meter_Config.Managers
             set
             {
                 Set(ref service, value);
-                this.ServiceString = ServiceTypeDescription[service];
+                this.ServiceString = ServiceTypeDescription.ContainsKey(service) ? ServiceTypeDescription[service] : service.ToString();
             }
         }
         [JsonIgnore]
@@ -163,7 +163,7 @@ namespace Meter_Config.Managers
             set
             {
                 Set(ref message, value);
-                this.MessageString = MessageTypeDescription[message];
+                this.MessageString = MessageTypeDescription.ContainsKey(message) ? MessageTypeDescription[message] : message.ToString();
             }
         }
 
