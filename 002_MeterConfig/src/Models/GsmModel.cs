@@ -97,7 +97,7 @@ namespace Meter_Config.Managers
                 try
                 {
                     if (value == ModemMode.GSM7E1Server) value = ModemMode.GSM7E1;
-                    ModeString = ModesDescription[value];
+                    Set(nameof(ModeString), ref modeString, ModesDescription[value]);
                 }
                 catch (Exception)
                 {
