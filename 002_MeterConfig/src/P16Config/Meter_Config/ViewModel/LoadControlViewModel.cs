@@ -159,9 +159,9 @@ namespace Meter_Config.ViewModel
             bool closeConnection = true;
             DlmsManager.Instance.AddActionToQueue(new Task(() =>
            {
+               var state = DlmsManager.Instance.GetPlombCurrentState();
                DispatcherHelper.CheckBeginInvokeOnUI(() =>
                {
-                   var state = DlmsManager.Instance.GetPlombCurrentState();
                    if (state == 100)
                    {
                        PlombCurrentState = "-";
@@ -179,22 +179,22 @@ namespace Meter_Config.ViewModel
 
         private void ActivatePlombState()
         {
-            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            DlmsManager.Instance.AddActionToQueue(new Task(() =>
             {
                 bool isSuccess = DlmsManager.Instance.ChangePlombCurrentState(true);
                 if (isSuccess)
-                    PlombCurrentState = "Активна";
-            });
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => PlombCurrentState = "Активна");
+            }));
         }
 
         private void DesactivatePlombState()
         {
-            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            DlmsManager.Instance.AddActionToQueue(new Task(() =>
             {
                 bool isSuccess = DlmsManager.Instance.ChangePlombCurrentState(false);
                 if (isSuccess)
-                    PlombCurrentState = "Неактивна";
-            });
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => PlombCurrentState = "Неактивна");
+            }));
         }
 
         private void UpdateLimitersQueue()
