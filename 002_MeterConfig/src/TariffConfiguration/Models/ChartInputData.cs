@@ -88,6 +88,8 @@ namespace Meter_Config.ViewModel
 
             var amperages = new double[] { AmperageA ?? 0, AmperageB ?? 0, AmperageC ?? 0 };
             var amperageMax = amperages.Max();
+            if (amperageMax == 0)
+                amperageMax = 1;
             var amperageA = (AmperageA ?? 0) / amperageMax;
             var amperageB = (AmperageB ?? 0) / amperageMax;
             var amperageC = (AmperageC ?? 0) / amperageMax;
