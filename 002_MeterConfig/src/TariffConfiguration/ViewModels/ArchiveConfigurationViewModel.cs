@@ -49,7 +49,7 @@ namespace Meter_Config.ViewModel
             else if (IsPrelastDay)
                 return new GXDateTime(customDate) { Extra = DateTimeExtraInfo.LastDay2, Skip = DateTimeSkips.Year | DateTimeSkips.Month | DateTimeSkips.DayOfWeek};
             else if (SelectedDate)
-                return new GXDateTime(DateTime.Now.Year, DateTime.Now.Month, SelectedDateValue, 0, 0, 0, 0)
+                return new GXDateTime(customDate.Year, customDate.Month, SelectedDateValue, 0, 0, 0, 0)
                 { Extra = DateTimeExtraInfo.None, Skip = DateTimeSkips.Year | DateTimeSkips.Month | DateTimeSkips.DayOfWeek };
             else
                 return null;
