@@ -239,6 +239,7 @@ namespace Meter_Config.ViewModel
             if (SelectedConnection.Type == ConnectionTypes.ConnectionTCP && TCP.IsServer)
             {
                 Messenger.Default.Send(ServerEvent.ServerWaitStart);
+                DlmsManager.Instance.ClientConnected -= Connect;
                 DlmsManager.Instance.ClientConnected += Connect;
                 _tcpClientIsGateway = isGateway;
             }
