@@ -28,7 +28,8 @@ namespace StemReportLibrary
                 }
                 if (rec.RecordValue == MainPowerOffCode)
                 {
-                    result += rec.Time - startTime;
+                    if (prev_mode.RecordValue == MainPowerOnCode)
+                        result += rec.Time - startTime;
                     prev_mode = rec;
                 }
             }
