@@ -125,7 +125,7 @@ namespace StemReportLibrary
                 Init();
             _chart.LegendLocation = withLegend ? LegendLocation.Right : LegendLocation.None;
 
-            _chart.Series.Clear();
+            _chart.Series = new SeriesCollection();
             _chart.Series = Series;
 
             if (_viewBox == null)
