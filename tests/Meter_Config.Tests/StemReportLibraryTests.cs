@@ -89,6 +89,7 @@ namespace Meter_Config.Tests
             Assert.Equal(new[] { 10, 20, 30, 30, 40, 50 }, table.Table.Select(u => (int)(u.Time - Start).TotalMinutes));
             Assert.Equal(new[] { 0, 0.2, 0, -0.4, 0.4, 0 }, table.ChartModels.Take(6).Select(m => m.Value));
             Assert.Equal(End, table.ChartModels.Last().DateTime);
+            Assert.Equal(0.4, new FrequencyTable(new QualityProfile { Records = new[] { R(128, 40) } }, new PowerProfile { Records = new ProfileRecord[0] }, Start, End).ChartModels.Last().Value);
         }
 
         [Fact]

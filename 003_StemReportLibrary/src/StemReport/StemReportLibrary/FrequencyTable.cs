@@ -118,7 +118,7 @@ namespace StemReportLibrary
 
             ChartModels = models.GroupBy(x => x.DateTime).Select(x => x.OrderByDescending(v => v.Value, new AbsComparer()).First()).OrderBy(d => d.DateTime).ToList();
 
-            ChartModels.Add(new DateModel { DateTime = endTime, Value = models.Any() ? models.Last().Value : 0 });
+            ChartModels.Add(new DateModel { DateTime = endTime, Value = ChartModels.Any() ? ChartModels.Last().Value : 0 });
 
             // Это значение на конца временного отрезка
             models.Add(new DateModel { DateTime = endTime, Value = 0 });
