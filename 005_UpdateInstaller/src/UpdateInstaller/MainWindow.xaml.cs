@@ -33,6 +33,12 @@ namespace UpdateInstaller
 
         private void DownloadConfigArchiveCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Cancelled || e.Error != null)
+            {
+                UpdateFailed(e.Error != null ? e.Error.Message : null);
+                return;
+            }
+
             updater = new AppUpdater(Parameters);
             updater.UpdateCompleted += UpdateCompleted;
             updater.UpdateFailed += UpdateFailed;
