@@ -63,6 +63,8 @@ namespace UpdateInstaller.Managers
             catch
             {
                 Console.WriteLine("Произошла ошибка при разархивировании файла: ");
+                UpdateFailed?.Invoke("Произошла ошибка при обновлении");
+                return;
             }
 
             UpdateProgress?.Invoke("Запуск", 95);
