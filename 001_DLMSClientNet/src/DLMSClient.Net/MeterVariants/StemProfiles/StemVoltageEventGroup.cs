@@ -36,12 +36,12 @@ namespace DLMSClient.Net.MeterVariants.StemProfiles
         private VoltageGroupUnit CreateGroup(RawEventProfileUnit unit)
         {
             var length = (uint)(unit.AdditionalAtributes)["0.0.96.8.10.255"];
-            var voltage = (uint)(unit.AdditionalAtributes)["1.0.12.7.4.255"] /1000d;
-            var depth = (uint)(unit.AdditionalAtributes)["1.0.12.7.0.255"] /1000d;
+            var depth = (uint)(unit.AdditionalAtributes)["1.0.12.7.4.255"] /1000d;
+            var voltage = (uint)(unit.AdditionalAtributes)["1.0.12.7.0.255"] /1000d;
 
-            var description = CreateDescription(length, voltage, depth);
+            var description = CreateDescription(length, depth, voltage);
 
-            return new VoltageGroupUnit(unit.DateTime, unit.WorkTime, unit.Value, description, length, depth, voltage);
+            return new VoltageGroupUnit(unit.DateTime, unit.WorkTime, unit.Value, description, length, voltage, depth);
         }
 
         private string CreateDescription(UInt32 length, double depth, double voltage)
