@@ -12,7 +12,7 @@ namespace StemReportLibrary
     public static class XlsHelper
     {
         public static void WriteMainPage(this IWorkbook workBook, uint serial, string meterType, DateTime startTime, DateTime endTime, MaceProfile mace)
-            => (workBook.GetSheet("протокол") as ISheet).ReplaceCells(new Dictionary<string, string>
+            => workBook.GetSheet("протокол").ReplaceCells(new Dictionary<string, string>
             {
                 ["{StartDate}"] = startTime.ToString(CultureInfo.CurrentCulture),
                 ["{EndDate}"] = endTime.ToString(CultureInfo.CurrentCulture),
@@ -28,7 +28,7 @@ namespace StemReportLibrary
             });
             
         public static void WriteAdditionalPage(this IWorkbook workBook, DateTime startTime, DateTime endTime)
-            => (workBook.GetSheet("приложение1") as ISheet).ReplaceCells(new Dictionary<string, string>
+            => workBook.GetSheet("приложение1").ReplaceCells(new Dictionary<string, string>
             {
                 ["{StartDate}"] = startTime.ToString(CultureInfo.CurrentCulture),
                 ["{EndDate}"] = endTime.ToString(CultureInfo.CurrentCulture)
@@ -36,7 +36,7 @@ namespace StemReportLibrary
 
         public static void WritePqpTable(this HSSFWorkbook workBook, string sheetTitle, PqpProfileRecord[] records, int rowSkipCount)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             for (var i = rowSkipCount; i < records.Length + rowSkipCount; i++)
             {
                 var row = sheet.CreateRow(i);
@@ -175,34 +175,34 @@ namespace StemReportLibrary
             m.Add("{TTWOB}", profile.SummaryHarmonic.PhaseB.TTwo);
             m.Add("{TTWOC}", profile.SummaryHarmonic.PhaseC.TTwo);
 
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             sheet.ReplaceCells(m);
             return;
         }
 
         public static void WriteAbortTable(this IWorkbook workBook, string sheetTitle, AbortTable abortTable)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             sheet.ReplaceCells(abortTable.ToTable());
         }
         internal static void WriteOverstrainTable(this IWorkbook workBook, string sheetTitle, OverstrainTable table)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             sheet.ReplaceCells(table.ToTable());
         }
         internal static void WriteVoltageTable(this IWorkbook workBook, string sheetTitle, VoltageTable table)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             sheet.ReplaceCells(table.ToTable());
         }
         internal static void WriteDipTable(this IWorkbook workBook, string sheetTitle, DipTable table)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             sheet.ReplaceCells(table.ToTable());
         }
         internal static void WriteDipTablePage(this IWorkbook workBook, string sheetTitle, DipTable.DipUnit[] units)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             units = units.OrderBy(unit => unit.StartTime).ToArray();
             for (var i = 0; i < units.Length; i++)
             {
@@ -220,7 +220,7 @@ namespace StemReportLibrary
 
         public static void WriteAbortTablePage(this IWorkbook workBook, string sheetTitle, AbortTable.AbortUnit[] units)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             units = units.OrderBy(unit => unit.StartTime).ToArray();
             for (var i = 0; i < units.Length; i++)
             {
@@ -236,7 +236,7 @@ namespace StemReportLibrary
 
         internal static void WriteOverstarinTablePage(this IWorkbook workBook, string sheetTitle, OverstrainTable.OverstrainUnit[] units)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             units = units.OrderBy(unit => unit.StartTime).ToArray();
             for (var i = 0; i < units.Length; i++)
             {
@@ -254,7 +254,7 @@ namespace StemReportLibrary
 
         internal static void WriteFrequencyTablePage(this IWorkbook workBook, string sheetTitle, FrequencyTable table)
         {
-            var sheet = workBook.GetSheet(sheetTitle) as ISheet;
+            var sheet = workBook.GetSheet(sheetTitle);
             var units = table.Table.OrderBy(unit => unit.Time).ToArray();
             for (var i = 0; i < units.Length; i++)
             {
@@ -298,10 +298,10 @@ namespace StemReportLibrary
             while (enumerator.MoveNext())
             {
                 var row = enumerator.Current as IRow;
-                var itor = (row as IEnumerable<ICell>).GetEnumerator();
+                var itor = row.GetEnumerator();
                 while (itor.MoveNext())
                 {
-                    var cell = itor.Current as ICell;
+                    var cell = itor.Current;
 
                     if (cell.CellType == CellType.String)
                         if (data.ContainsKey(cell.StringCellValue))
@@ -322,10 +322,10 @@ namespace StemReportLibrary
             while (enumerator.MoveNext())
             {
                 var row = enumerator.Current as IRow;
-                var itor = (row as IEnumerable<ICell>).GetEnumerator();
+                var itor = row.GetEnumerator();
                 while (itor.MoveNext())
                 {
-                    var cell = itor.Current as ICell;
+                    var cell = itor.Current;
                     
                     if (cell.CellType == CellType.String)
                         if (data.ContainsKey(cell.StringCellValue))
