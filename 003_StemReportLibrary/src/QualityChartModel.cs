@@ -137,8 +137,7 @@ namespace StemReportLibrary
             _chart.Update(true, true);
             _viewBox.UpdateLayout();
 
-            var imageBytes = (byte[]) SaveToPng(_chart);
-            return imageBytes;
+            return SaveToPng(_chart);
         }
 
         private byte[] SaveToPng(FrameworkElement visual)
