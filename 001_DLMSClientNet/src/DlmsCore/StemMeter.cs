@@ -278,13 +278,12 @@ namespace DLMSClient.Net.MeterVariants
 			
 			try
 			{
-				var meterType = valueFromDevice;
 				var meterTypes = GetMeterTypes();
 
-				if (meterTypes.ContainsKey(meterType.ToString()))
-					result = meterTypes[meterType.ToString()];
+				if (meterTypes.ContainsKey(valueFromDevice.ToString()))
+					result = meterTypes[valueFromDevice.ToString()];
 				else
-					result = DataHelper.IntToHex((int)meterType);
+					result = DataHelper.IntToHex((int)valueFromDevice);
 			}
 			catch (Exception ex)
 			{

@@ -215,12 +215,11 @@ namespace DLMSClient.Net.MeterVariants
             string result = null;
             try
             {
-                var key = valueFromDevice;
                 var dict = GetMeterTypes();
-                if (dict.ContainsKey(key.ToString()))
-                    result = dict[key.ToString()];
+                if (dict.ContainsKey(valueFromDevice.ToString()))
+                    result = dict[valueFromDevice.ToString()];
                 else
-                    result = DataHelper.IntToHex((int)key);
+                    result = DataHelper.IntToHex((int)valueFromDevice);
             }
             catch (Exception e)
             {
@@ -384,7 +383,7 @@ namespace DLMSClient.Net.MeterVariants
                     {
                         IsOk = insifnicantSoftwareResponse.IsOk,
                         Errors = insifnicantSoftwareResponse.Errors,
-                        Value = (insifnicantSoftwareResponse.Value as SoftwareVersion).PuVersionString
+                        Value = insifnicantSoftwareResponse.Value.PuVersionString
                     });
                 }
                 if (Client.IsObjectWithObisExsists(_currentTariff))

@@ -361,7 +361,7 @@ namespace DLMSClient.Net.MeterVariants
                 dynamic crc;
                 if (Client.IsObjectWithObisExsists(_crc))
                 {
-                    crc = ((KFThreePhase)this).GetCRC(token);
+                    crc = GetCRC(token);
                     passport.AddObject(PassportDataModel.PassportDataField.CRC, crc);
                 }
                 else

@@ -221,11 +221,10 @@ namespace DLMSClient.Net.MeterVariants
 
             try
             {
-                uint num = (uint)valueFromDevice;
                 Dictionary<string, string> garlania = GetMeterTypes();
 
-                if (garlania.ContainsKey(num.ToString())) result = garlania[num.ToString()];
-                else result = DataHelper.IntToHex((int)num);
+                if (garlania.ContainsKey(valueFromDevice.ToString())) result = garlania[valueFromDevice.ToString()];
+                else result = DataHelper.IntToHex((int)valueFromDevice);
             }
             catch (Exception e)
             {
@@ -322,7 +321,7 @@ namespace DLMSClient.Net.MeterVariants
 
                 var s = GetSoftwareVersion(token);
 
-                response.AddObject(PassportDataModel.PassportDataField.SoftwareVersion, new Response<string>() { IsOk = s.IsOk, Errors = s.Errors, Value = (s.Value as SoftwareVersion).PuVersionString });
+                response.AddObject(PassportDataModel.PassportDataField.SoftwareVersion, new Response<string>() { IsOk = s.IsOk, Errors = s.Errors, Value = s.Value.PuVersionString });
 
 
                 if (Client.IsObjectWithObisExsists(_currentTariff))

@@ -485,7 +485,7 @@ namespace Meter_Config.Models.AchieveModels
                             LineSmoothness = 0,
                             DataLabels = false,
                             Fill = new SolidColorBrush(
-  Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0)),
+  Color.FromArgb(0, 0, 0, 0)),
                             Stroke = (SolidColorBrush)(new BrushConverter()).ConvertFrom(chartUnit.Color)
 
                         };
