@@ -125,7 +125,7 @@ namespace StemReportLibrary
 		{
 			MemoryStream memoryStream = new MemoryStream();
 			int hoursScale = ((this.EndTime - this.StartTime).TotalHours > 25.0) ? 12 : 2;
-			MemoryStream stream = new MemoryStream(((int)this.MaceProfile.MaceProfilePeriod == 0) ? Resources.Day : Resources.Week);
+			MemoryStream stream = new MemoryStream((this.MaceProfile.MaceProfilePeriod == MaceProfilePeriod.Day) ? Resources.Day : Resources.Week);
 			HSSFWorkbook workbook = new HSSFWorkbook(stream);
 			stream.Dispose();
 			XlsHelper.WriteMainPage(workbook, this.Serial, this.MeterType, this.StartTime, this.EndTime, this.MaceProfile);

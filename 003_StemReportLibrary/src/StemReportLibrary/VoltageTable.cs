@@ -37,10 +37,10 @@ namespace StemReportLibrary
 			};
 
 			foreach (var profileRecord in (from unit in power.Records
-			where unit.RecordValue == 2 || unit.RecordValue == 1
+			where unit.RecordValue == PowerProfile.MeterPowerOnCode || unit.RecordValue == PowerProfile.MeterPowerOffCode
 			select unit).ToArray<ProfileRecord>())
 			{
-				if (profileRecord.RecordValue == 1)
+				if (profileRecord.RecordValue == PowerProfile.MeterPowerOffCode)
 				{
 					list.Add(new DateModel
 					{
@@ -51,10 +51,10 @@ namespace StemReportLibrary
 			}
 			foreach (var profileRecord2 in from unit in qualityProfile.Records
 			where unit.Time >= startTime && unit.Time <= endTime
-			where unit.RecordValue == 8 || unit.RecordValue == 1
+			where unit.RecordValue == QualityProfile.VoltageDeviationBeginCode || unit.RecordValue == QualityProfile.VoltageDeviationEndCode
 			select unit)
 			{
-				int num = (profileRecord2.RecordValue == 1) ? 0 : 10;
+				int num = (profileRecord2.RecordValue == QualityProfile.VoltageDeviationEndCode) ? 0 : 10;
 				list.Add(new DateModel
 				{
 					DateTime = profileRecord2.Time,

@@ -99,7 +99,7 @@ namespace StemReportLibrary
                     });
             }
 
-            foreach (var unit in powerProfile.Records.Where(unit => unit.RecordValue == 1 && unit.Time >= startTime && unit.Time <= endTime))
+            foreach (var unit in powerProfile.Records.Where(unit => unit.RecordValue == PowerProfile.MeterPowerOffCode && unit.Time >= startTime && unit.Time <= endTime))
             {
                 models.Add(
                     new DateModel
