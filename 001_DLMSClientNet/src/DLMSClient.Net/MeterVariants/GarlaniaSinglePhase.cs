@@ -391,7 +391,7 @@ namespace DLMSClient.Net.MeterVariants
                     var currentTariffResponse = GetCurrentTariff(token);
                     result.AddObject(PassportDataModel.PassportDataField.CurrentTariff, currentTariffResponse);
                 }
-                dynamic crcObject = null;
+                Response<string> crcObject = null;
                 if (IsMaxChipOnBoard)
                 {
                     var crcMax = new Response<string>();
@@ -421,7 +421,7 @@ namespace DLMSClient.Net.MeterVariants
                     result.AddObject(PassportDataModel.PassportDataField.CRC, crcObject);
                 }
 
-                result.AddObject(PassportDataModel.PassportDataField.FirmwareName, GetFirmwareName((crcObject as Response<string>)?.Value));
+                result.AddObject(PassportDataModel.PassportDataField.FirmwareName, GetFirmwareName(crcObject?.Value));
 
                 if (Client.IsObjectWithObisExsists(_software_insignificant))
                 {
