@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Meter_Config.ViewModel;
 using Xunit;
@@ -47,6 +49,17 @@ namespace Meter_Config.Tests
             Assert.Equal(0.104, state.Tan[0].Value, 6);
             Assert.Equal(36, state.MaxPower[3].Value, 6);
             Assert.Equal(1.5, state.MiddlePower.Value, 6);
+
+            var maxTable = Path.Combine(Path.GetTempPath(), "meter-garlania-max.json");
+            File.WriteAllText(maxTable, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "meter.json"))
+                .Replace("{\"UInt32\": 768}", "{\"UInt32\": 257}").Replace("\"0.0.96.1.3.255\"", "\"0.0.96.1.9.255\", \"attributes\": {\"2\": {\"OctetString\": \"4D454C4D4556414E\"}}},\n    {\"class\": 1, \"ln\": \"0.0.96.1.3.255\"")
+                .Replace("1.0.81.7.15.255", "1.0.81.7.51.255").Replace("1.0.81.7.26.255", "1.0.81.7.62.255"));
+            var maxServer = MeterStandInFixture.Start(maxTable);
+            var maxChipMeter = Connect(port: maxServer.Port);
+            maxChipMeter.GetPassportData(T);
+            Assert.Equal(240, maxChipMeter.GetNetworkState(T).InphaseAngles[2].Value, 6);
+            maxChipMeter.Client.CloseConnection();
+            maxServer.Stop();
         }
 
         [Fact]

@@ -60,8 +60,6 @@ namespace DLMSClient.Net.MeterVariants
 
             IsThersholdsSupported = true;
 
-            if (IsMaxChipOnBoard)
-                _inphaseAngels = new[] { "1.0.81.7.4.255", "1.0.81.7.51.255", "1.0.81.7.62.255" };
             IsSinglePhase = true;
         }
 
@@ -322,6 +320,8 @@ namespace DLMSClient.Net.MeterVariants
                     }
                     _producer = "0.0.96.1.3.255";
                 }
+                if (IsMaxChipOnBoard)
+                    _inphaseAngels = new[] { "1.0.81.7.4.255", "1.0.81.7.51.255", "1.0.81.7.62.255" };
                 if (Client.IsObjectWithObisExsists(_producer))
                     result.AddObject(PassportDataModel.PassportDataField.Producer, GetProducer(token));
                 else

@@ -34,7 +34,6 @@ namespace DLMSClient.Net.MeterVariants
 
             IsThersholdsSupported = true;
             IsDayZonesSupported = true;
-            if(IsMaxChipOnBoard)_inphaseAngels = new string[] { "1.0.81.7.4.255", "1.0.81.7.51.255", "1.0.81.7.62.255" };
             IsSinglePhase = true;
         }
 
@@ -306,6 +305,7 @@ namespace DLMSClient.Net.MeterVariants
                 }
 
                 IsMaxChipOnBoard = true;
+                _inphaseAngels = new string[] { "1.0.81.7.4.255", "1.0.81.7.51.255", "1.0.81.7.62.255" };
                 response.AddObject(PassportDataModel.PassportDataField.Producer, new Response<string>() { Value = "ЗАВОД НАРТИС" });
 
                 var smartVerion = GetSoftwareVersion(token).Value;
